@@ -1,0 +1,10 @@
+namespace CodeGen.Modeler.Api.Model
+{
+    public enum ActionKind
+    {
+        None,
+        Created,
+        Updated,
+        Deleted
+    }
+}

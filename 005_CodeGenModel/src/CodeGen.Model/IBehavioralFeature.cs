@@ -1,0 +1,11 @@
+using System.Collections.Generic;
+
+namespace CodeGen.Model
+{
+    public interface IBehavioralFeature : IFeature
+    {
+        bool IsAbstract { get; set; }
+
+        ICollection<IParameter> OwnedParameters { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace CodeGen.Model
+{
+	public interface IComment : IElement
+	{
+		string Body { get; set; }
+	}
+}

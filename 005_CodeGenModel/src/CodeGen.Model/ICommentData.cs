@@ -1,0 +1,7 @@
+namespace CodeGen.Model.Serializable
+{
+    public interface ICommentData : IElementData
+	{
+        string Body { get; set; }
+	}
+}

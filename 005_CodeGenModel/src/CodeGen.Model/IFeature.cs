@@ -1,0 +1,7 @@
+namespace CodeGen.Model
+{
+    public interface IFeature : IRedefinableElement, IOrderedElement
+    {
+        bool IsStatic { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace CodeGen.Model
+{
+	public interface IHasDefaultValue : IElement
+	{
+		IValueSpecification DefaultValue { get; set; }
+	}
+}

@@ -1,0 +1,7 @@
+namespace CodeGen.Model
+{	
+	public interface IInterfaceRealization : IDirectedRelationship
+	{
+		IInterface Contract { get; set; }
+	}
+}

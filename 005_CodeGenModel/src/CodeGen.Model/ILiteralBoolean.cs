@@ -1,0 +1,7 @@
+namespace CodeGen.Model
+{
+	public interface ILiteralBoolean : ILiteralSpecification
+	{
+		bool Value { get; set; }
+	}
+}

@@ -1,0 +1,7 @@
+namespace CodeGen.Model
+{
+	public interface ILiteralInteger : ILiteralSpecification
+	{
+		int Value { get; set; }
+	} 
+}

@@ -1,0 +1,7 @@
+namespace CodeGen.Model
+{
+	public interface ILiteralReal : ILiteralSpecification
+	{
+		double Value { get; set; }
+	}
+}

@@ -1,0 +1,7 @@
+namespace CodeGen.Model
+{
+	public interface ILiteralString : ILiteralSpecification
+	{
+		string Value { get; set; }
+	}
+}

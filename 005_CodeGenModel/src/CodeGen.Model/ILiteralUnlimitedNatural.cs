@@ -1,0 +1,7 @@
+namespace CodeGen.Model
+{
+	public interface ILiteralUnlimitedNatural : ILiteralSpecification
+	{
+		UnlimitedNatural Value { get; set; }
+	}
+}

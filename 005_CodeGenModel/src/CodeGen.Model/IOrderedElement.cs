@@ -1,0 +1,7 @@
+namespace CodeGen.Model
+{
+	public interface IOrderedElement : IElement
+	{
+		int Order { get; set; }
+	}
+}

@@ -1,0 +1,7 @@
+namespace CodeGen.Model
+{
+	public interface IProfile : IPackage
+	{
+        string SafeName { get; set; }
+    }
+}

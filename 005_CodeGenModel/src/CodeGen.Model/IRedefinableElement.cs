@@ -1,0 +1,7 @@
+namespace CodeGen.Model
+{
+    public interface IRedefinableElement : INamedElement
+    {
+        bool IsLeaf { get; set; }
+    }
+}

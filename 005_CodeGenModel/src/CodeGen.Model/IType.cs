@@ -1,0 +1,7 @@
+namespace CodeGen.Model
+{
+	public interface IType : IPackageableElement
+	{
+		bool IsInferred { get; set; }
+	}
+}

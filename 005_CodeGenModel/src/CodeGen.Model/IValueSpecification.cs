@@ -1,0 +1,8 @@
+namespace CodeGen.Model
+{
+	public interface IValueSpecification : ITypedElement
+	{
+		string GetStringValue();
+		object GetValue();
+	}
+}

@@ -1,0 +1,8 @@
+namespace CodeGen.Model
+{
+	public enum ModelKind
+	{
+		Model = 0,
+		Profiles = 1
+	}
+}

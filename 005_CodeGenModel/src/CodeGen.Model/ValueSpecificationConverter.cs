@@ -1,0 +1,71 @@
+using System;
+
+namespace CodeGen.Model
+{
+    public class ValueSpecificationConverter
+    {
+        public static IValueSpecification ConvertToType(IType type, IValueSpecification value)
+        {
+            if (type == null)
+                throw new ArgumentNullException(nameof(type));
+
+            if (value == null)
+                return null;
+
+            if (!type.IsPrimitiveType())
+                return null;
+
+            IElement owner = value.Owner;
+
+            switch (type.Id)
+            {
+                case "integer_id":
+                    return ConvertToLiteralInteger(owner, value);
+                case "string_id":
+                    return ConvertToLiteralString(owner, value);
+                case "real_id":
+                    return ConvertToLiteralReal(owner, value);
+                case "boolean_id":
+                    return ConvertToLiteralBoolean(owner, value);
+            }
+
+            // Fallback: convert to LiteralString
+            return ConvertToLiteralString(owner, value);
+        }
+
+        private static ILiteralInteger ConvertToLiteralInteger(IElement owner, IValueSpecification value)
+        {
+            if (value.ElementType == ElementType.LiteralInteger)
+                return (ILiteralInteger)value;
+            string strValue = value.GetStringValue();
+            return ElementFactory.ParseLiteralInteger(owner, strValue);
+        }
+
+        private static ILiteralReal ConvertToLiteralReal(IElement owner, IValueSpecification value)
+        {
+            if (value.ElementType == ElementType.LiteralReal)
+                return (ILiteralReal)value;
+            string strValue = value.GetStringValue();
+            return ElementFactory.ParseLiteralReal(owner, strValue);
+        }
+
+
+        private static ILiteralBoolean ConvertToLiteralBoolean(IElement owner, IValueSpecification value)
+        {
+            if (value.ElementType == ElementType.LiteralBoolean)
+                return (ILiteralBoolean)value;
+            string strValue = value.GetStringValue();
+            return ElementFactory.ParseLiteralBoolean(owner, strValue);
+        }
+
+        private static ILiteralString ConvertToLiteralString(IElement owner, IValueSpecification value)
+        {
+            if (value.ElementType == ElementType.LiteralString)
+                return (ILiteralString)value;
+            string strValue = value.GetStringValue();
+            if (string.IsNullOrWhiteSpace(strValue))
+                return null;
+            return ElementFactory.CreateLiteralString(owner, strValue);
+        }
+    }
+}

@@ -1,0 +1,9 @@
+using System;
+
+namespace CodeGen.Model.Serializable
+{
+    public interface ITypeData : IPackageableElementData
+    {
+        bool IsInferred { get; set; }
+    }
+}

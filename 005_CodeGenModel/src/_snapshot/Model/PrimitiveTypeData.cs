@@ -1,0 +1,37 @@
+using CodeGen.Model.Serializable;
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+
+namespace CodeGen.Model.Serializable
+{
+	/// <summary>
+	/// A premitive types are data type without any attributes. These are typically predefined classes represented as stereotyped elements: 
+	/// Boolean, Byte, Date, DateTime, Decimal, Double, Integer, String. 
+	/// </summary>
+	[DebuggerDisplay("PrimitiveType {Id}")]
+	public class PrimitiveTypeData : ElementData, IPrimitiveTypeData
+	{
+		public override ElementType ElementType => ElementType.PrimitiveType;
+
+		public ICollection<IGeneralizationData> Generalizations { get; set; }
+
+		public bool IsAbstract { get; set; } = false;
+
+		public bool IsDeprecated { get; set; } = false;
+
+		public bool IsFinalSpecialization { get; set; } = false;
+
+		public bool IsInferred { get; set; } = false;
+
+		public bool IsLeaf { get; set; } = false;
+
+		public string Name { get; set; }
+
+		public ICollection<IPropertyData> OwnedAttributes { get; set; }
+
+		public ICollection<IOperationData> OwnedOperations { get; set; }
+
+		public VisibilityKind? Visibility { get; set; }
+	}
+}

@@ -1,0 +1,42 @@
+using CodeGen.Model.Serializable;
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+
+namespace CodeGen.Model.Serializable
+{
+
+	[DebuggerDisplay("Stereotype {Id}")]
+	public class StereotypeData : ElementData, IStereotypeData
+	{
+		public override ElementType ElementType => ElementType.Stereotype;
+
+		public ICollection<IStereotypeExtensionData> Extends { get; set; }
+
+		public ICollection<IGeneralizationData> Generalizations { get; set; }
+
+		public ICollection<IInterfaceRealizationData> InterfaceRealizations { get; set; }
+
+		public bool IsAbstract { get; set; } = false;
+
+		public bool IsActive { get; set; } = false;
+
+		public bool IsDeprecated { get; set; } = false;
+
+		public bool IsFinalSpecialization { get; set; } = false;
+
+		public bool IsInferred { get; set; } = false;
+
+		public bool IsLeaf { get; set; } = false;
+
+		public string Name { get; set; }
+
+		public ICollection<IPropertyData> OwnedAttributes { get; set; }
+
+		public ICollection<IOperationData> OwnedOperations { get; set; }
+
+		public string SafeName { get; set; }
+
+		public VisibilityKind? Visibility { get; set; }
+	}
+}
