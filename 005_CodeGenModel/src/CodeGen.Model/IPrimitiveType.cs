@@ -1,0 +1,6 @@
+namespace CodeGen.Model
+{
+	public interface IPrimitiveType : IDataType
+	{
+	}
+}

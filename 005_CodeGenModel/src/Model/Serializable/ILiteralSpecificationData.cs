@@ -1,0 +1,11 @@
+using System;
+
+namespace CodeGen.Model.Serializable
+{
+    /// <summary>
+    /// Represents a literal value.
+    /// </summary>
+    public interface ILiteralSpecificationData : IValueSpecificationData
+    {
+    }
+}
