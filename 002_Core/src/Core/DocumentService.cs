@@ -54,7 +54,7 @@ namespace CodeGen.Modeler.Services
                 var document = _modelStore.GetDocument(fileName);
                 _currentDocumentInfo = new DocumentInfo { Document = document, FileName = fileName, IsDirty = false };
                 _commandHandler.Reset(false);
-                var badReferences = document.References.Where(r => r.Status == DocumentReferenceStatus.NotLoaded).ToList();
+                var badReferences = document.References.Where(r => r.Status == DocumentReferenceStatus.LoadFailed).ToList();
                 return new DocumentCommandResult { Action = DocumentActionKind.Open, IsSuccess = true, DocumentInfo = _currentDocumentInfo, BadReferences = badReferences };
             }
             catch (DocumentLoadException ex)
@@ -92,7 +92,7 @@ namespace CodeGen.Modeler.Services
                     // The reference exists. It's an error to add it twice.
                     return DocumentCommandResult.Failed(DocumentActionKind.AddReference, $"The current document already has a reference to '{path}'.");
                 }
-                else if (existingReference.Status == DocumentReferenceStatus.MarkedForDeletion)
+                else if (existingReference.Status == DocumentReferenceStatus.Deleted)
                 {
                     // The reference exists but was marked for deletion. This can happen when undoing an 'Add reference' opertion.
                     // Remove the delete-marker and treat it as if the reference still exists. Note: don't add a command to the stack.
@@ -102,7 +102,7 @@ namespace CodeGen.Modeler.Services
             }
 
             // The reference was not marked for deletion and did not already exist.
-            if (newReference.Location == DocumentLocationKind.File && documentInfo.FileName != null && string.Equals(documentInfo.FileName, path))
+            if (newReference.Location == DocumentLocationKind.Local && documentInfo.FileName != null && string.Equals(documentInfo.FileName, path))
                 return DocumentCommandResult.Failed(DocumentActionKind.AddReference, $"Document '{path}' cannot reference itself.");
 
             try
@@ -114,7 +114,7 @@ namespace CodeGen.Modeler.Services
             }
             catch (DocumentLoadException ex)
             {
-                newReference.SetStatus(DocumentReferenceStatus.NotLoaded, ex.Message);
+                newReference.SetStatus(DocumentReferenceStatus.LoadFailed, ex.Message);
                 return DocumentCommandResult.Failed(DocumentActionKind.AddReference, ex.Message);
             }
             return DocumentCommandResult.Success(DocumentActionKind.AddReference, _currentDocumentInfo);
@@ -126,7 +126,7 @@ namespace CodeGen.Modeler.Services
 
             switch (reference.Location)
             {
-                case DocumentLocationKind.File:
+                case DocumentLocationKind.Local:
                     reference.LocalPath = reference.Path;
                     reference.Name = Path.GetFileNameWithoutExtension(reference.Path);
                     break;
@@ -134,7 +134,7 @@ namespace CodeGen.Modeler.Services
                     // Find the full path to the referenced file.
                     if (string.IsNullOrWhiteSpace(currentDocumentFileName))
                     {
-                        reference.SetStatus(DocumentReferenceStatus.NotLoaded, $"Cannot install NPM reference to '{reference.Path}'. The current document does not have a file name.");
+                        reference.SetStatus(DocumentReferenceStatus.LoadFailed, $"Cannot install NPM reference to '{reference.Path}'. The current document does not have a file name.");
                         break;
                     }
                     var basePath = Path.GetDirectoryName(currentDocumentFileName);

@@ -25,7 +25,7 @@ namespace CodeGen.Modeler.Services
                 {
                     return CreateOperation(document, (IMemberedClassifier)owner, name, visibility);
                 }
-                if (elementType == ElementType.Attribute)
+                if (elementType == ElementType.Property)
                 {
                     return CreateAttribute(document, (IMemberedClassifier)owner, name, visibility);
                 }
@@ -94,15 +94,15 @@ namespace CodeGen.Modeler.Services
                 if (owner == null && !elementType.IsModel())
                 {
                     // If there is no owner, then use the model or profile model
-                    if (modelKind == ModelKind.Default)
+                    if (modelKind == ModelKind.Model)
                     {
                         if (document.Model == null) document.Model = ElementFactory.CreateModel("Model");
                         owner = document.Model;
                     }
-                    else if (modelKind == ModelKind.Profile)
+                    else if (modelKind == ModelKind.Profiles)
                     {
                         if (document.Profiles == null) document.Profiles = ElementFactory.CreateModel("Profiles");
-                        document.Profiles.ModelKind = ModelKind.Profile;
+                        document.Profiles.ModelKind = ModelKind.Profiles;
                         owner = document.Profiles;
                     }
                 }

@@ -1,5 +1,6 @@
 using CodeGen.Model;
 using CodeGen.Model.Extensions;
+using Yellicode.Core;
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -9,7 +10,7 @@ namespace CodeGen.Modeler.Services.Typings
 {
     class ProfileTypingsWriter : TypingsWriterBase
     {
-        private static readonly ElementType[] _memberedClassifierSubElementTypes = new ElementType[] { ElementType.Attribute, ElementType.Operation };
+        private static readonly ElementType[] _memberedClassifierSubElementTypes = new ElementType[] { ElementType.Property, ElementType.Operation };
         private readonly IProfile _profile;
         private readonly List<IStereotype> _stereotypes;
         private readonly string _safeProfileName;

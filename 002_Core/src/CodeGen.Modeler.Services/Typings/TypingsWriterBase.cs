@@ -77,7 +77,7 @@ namespace CodeGen.Modeler.Services.Typings
                     return "Classes";
                 case ElementType.EnumerationLiteral:
                     return "Literals";
-                case ElementType.Attribute:
+                case ElementType.Property:
                     return "Attributes";
                 default:
                     return $"{elementType}s";
