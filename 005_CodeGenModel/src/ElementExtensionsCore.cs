@@ -974,6 +974,22 @@ namespace CodeGen.Model
         }
 
         /// <summary>
+        /// Gets the visible stereotypes that are applied to the specified element.
+        /// </summary>
+        public static IEnumerable<IStereotype> GetAppliedStereotypes(this IElement element)
+        {
+            return element.AppliedStereotypes.WhereIsVisible();
+        }
+
+        /// <summary>
+        /// Returns the specified element as a <typeparamref name="TElement"/>, or null if it is not one.
+        /// </summary>
+        public static TElement As<TElement>(this IElement element) where TElement : class, IElement
+        {
+            return element as TElement;
+        }
+
+        /// <summary>
         /// Gets the body text of the first comment that is owned by the specified element.
         /// </summary>
         public static string GetFirstCommentBody(this IElement element)

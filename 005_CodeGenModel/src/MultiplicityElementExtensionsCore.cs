@@ -104,6 +104,14 @@ namespace CodeGen.Model
         }
 
         /// <summary>
+        /// Gets a value that indicates if the specified <see cref="IMultiplicityElement"/> has a multiplicity of [1..1] (lower bound not 0, single-valued).
+        /// </summary>
+        public static bool IsRequiredAndSinglevalued(this IMultiplicityElement element)
+        {
+            return element.GetLowerBound() != 0 && IsSingleValued(element);
+        }
+
+        /// <summary>
         /// Gets a value that indicates if the specified <see cref="IMultiplicityElement"/> has an optional multiplicity of 0 (0..0 or 0..1, 0..*), or -if not multi-valued- lower = 1..
         /// </summary>
         public static bool IsOptional(this IMultiplicityElement element)

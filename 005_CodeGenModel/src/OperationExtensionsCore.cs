@@ -116,7 +116,7 @@ namespace CodeGen.Model
         /// <summary>
         /// Gets the value that specifies the lower bound of the visible return parameter of the specified operation.
         /// </summary>
-        public static int? GetLower(IOperation operation)
+        public static int? GetLower(this IOperation operation)
         {
             var retParam = operation.GetReturnParameter();
             return retParam == null ? (int?)null : retParam.GetLower();
@@ -125,7 +125,7 @@ namespace CodeGen.Model
         /// <summary>
         /// Gets the value that specifies the upper bound of the visible return parameter of the specified operation.
         /// </summary>        
-        public static UnlimitedNatural? GetUpper(IOperation operation)
+        public static UnlimitedNatural? GetUpper(this IOperation operation)
         {
             var retParam = operation.GetReturnParameter();
             return retParam == null ? (UnlimitedNatural?)null : retParam.GetUpper();

@@ -145,6 +145,21 @@ namespace CodeGen.Model
             throw new NotSupportedException();
         }
 
+        /// <summary>
+        /// Returns the direct supertypes of the specified classifier: its visible parents and, for a behaviored classifier,
+        /// the visible interfaces that it realizes.
+        /// </summary>
+        public static IEnumerable<IClassifier> GetSuperTypes(this IClassifier classifier)
+        {
+            var superTypes = GetVisibleParents(classifier);
+            if (classifier is IBehavioredClassifier behavioredClassifier && behavioredClassifier.InterfaceRealizations != null)
+            {
+                var contracts = behavioredClassifier.InterfaceRealizations.WhereIsVisible().Select(r => (IClassifier)r.Contract);
+                superTypes = superTypes.Concat(contracts);
+            }
+            return superTypes;
+        }
+
         public static bool HasVisibleGeneral(this IClassifier classifier, IClassifier general)
         {
             if (classifier.Generalizations == null)

@@ -16,6 +16,11 @@ namespace CodeGen.Model
         public static IDocumentReference FirstOrDefaultReference(this IDocument document, DocumentLocationKind location, string path) =>
             document.References?.FirstOrDefault(r => r.Location == location && string.Equals(r.Path, path, StringComparison.OrdinalIgnoreCase));
 
+        /// <summary>
+        /// Finds the element with the specified id. Returns null if it was not found.
+        /// </summary>
+        public static IElement FindElementById(this IDocument document, string id) => document.GetElement<IElement>(id);
+
         public static IEnumerable<IDocument> GetReferencedDocumentsWithStatus(this IDocument document, DocumentReferenceStatus status)
         {
             if (document.References == null)

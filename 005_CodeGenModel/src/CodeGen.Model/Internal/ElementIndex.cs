@@ -14,7 +14,7 @@ namespace CodeGen.Model
 
         private ElementIndex()
         {
-            Primitives = Model.Primitives.EnumerateAll().ToList();
+            Primitives = CodeGen.Model.Primitives.EnumerateAll().ToList();
             _primitivesIndex = new DocumentElementIndex(Primitives);
         }
 

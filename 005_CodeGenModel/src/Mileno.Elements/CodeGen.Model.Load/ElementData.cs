@@ -147,7 +147,7 @@ namespace CodeGen.Model.Serializable
         public static IOperationData CreateOperation(string ownerId,
                                                             string name, 
                                                             VisibilityKind visibility, 
-                                                            string returnTypeId,
+                                                            string returnTypeId = null,
                                                             string ownedComments = null,
                                                             bool isAbstract = false)
         {
