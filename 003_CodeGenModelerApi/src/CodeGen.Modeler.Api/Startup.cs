@@ -21,8 +21,8 @@ namespace CodeGen.Modeler.Api
         public void ConfigureServices(IServiceCollection services)
         {
             services
-                .AddMvc()
-                .AddJsonOptions(options =>
+                .AddMvc(o => o.EnableEndpointRouting = false)
+                .AddNewtonsoftJson(options =>
                 {
                     // Camelcase properties (eg. "ElementId" becomes "elementId");
                     options.SerializerSettings.ContractResolver = new CamelCasePropertyNamesContractResolver();

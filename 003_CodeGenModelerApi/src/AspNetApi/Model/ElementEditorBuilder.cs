@@ -65,7 +65,7 @@ namespace CodeGen.Modeler.Api.Model
             editor.ElementId = element.Id;
             editor.OwnerId = element.Owner?.Id;
             editor.ElementType = element.ElementType;
-            editor.ModelKind = this.Model.ModelKind == CodeGen.Model.ModelKind.Yml ? Api.Model.ModelKind.Yml : Api.Model.ModelKind.Uml;
+            editor.ModelKind = this.Model.ModelKind == CodeGen.Model.ModelKind.Profiles ? Api.Model.ModelKind.Profiles : Api.Model.ModelKind.Model;
             editor.OwnedComments = EditorPropertyConverter.ConvertElementComments(element);
             InitStereotypeApplication(element, editor);
         }

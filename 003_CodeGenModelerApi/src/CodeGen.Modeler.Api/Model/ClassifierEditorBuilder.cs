@@ -110,7 +110,7 @@ namespace CodeGen.Modeler.Api.Model
                 Type = GetTypeNameWithMultiplicity(property) ?? DisplayValueConstants.EMPTY
             };
 
-            if (Model.ModelKind == ModelKind.Uml)
+            if (Model.ModelKind == CodeGen.Model.ModelKind.Model)
             {
                 // Association ends
                 var association = property.Association;

@@ -80,7 +80,6 @@ namespace CodeGen.Modeler.Api.Model
                 case ElementType.Enumeration:
                 case ElementType.Interface:
                 case ElementType.Stereotype:
-                case ElementType.Diagram:
                 case ElementType.Profile:
                 case ElementType.PrimitiveType:
                 case ElementType.DataType:

@@ -29,7 +29,7 @@ namespace CodeGen.Modeler.Api.Controllers
             {
                 return NotFound();
             }
-            var treeNodes = TreeNodeBuilder.Build(element);
+            var treeNodes = TreeNodeBuilder.Build(element, 1);
             return Ok(treeNodes);
         }
 
@@ -46,7 +46,7 @@ namespace CodeGen.Modeler.Api.Controllers
             {
                 return NotFound();
             }
-            var treeNodes = TreeNodeBuilder.Build(element);
+            var treeNodes = TreeNodeBuilder.Build(element, 1);
             return Ok(treeNodes);
         }
     }

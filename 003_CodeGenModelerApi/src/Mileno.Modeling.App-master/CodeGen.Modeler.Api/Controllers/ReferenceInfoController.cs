@@ -30,7 +30,7 @@ namespace CodeGen.Modeler.Api.Controllers
 
             var resolvedReferences = currentDocument.References;
             var result = currentDocument.References == null ? new List<DocumentReferenceInfo>() : resolvedReferences.Where(r => 
-                r.Status == DocumentReferenceStatus.Resolved).Select(r => new DocumentReferenceInfo(r)).ToList();
+                r.Status == DocumentReferenceStatus.Loaded).Select(r => new DocumentReferenceInfo(r)).ToList();
             return Ok(result);
         }
     }

@@ -56,7 +56,7 @@ namespace CodeGen.Modeler.Api.Controllers
             if (visibleElements == null)
                 return NotFound(); // no element with the specified id
 
-            var typeInfoList = TypeInfoBuilder.BuildTypeInfoList(visibleElements, filter: type => !type.IsPrimitiveType());
+            var typeInfoList = TypeInfoBuilder.BuildTypeInfoList(visibleElements, predicate: type => !type.IsPrimitiveType());
             return Ok(typeInfoList);
         }
 
@@ -78,7 +78,7 @@ namespace CodeGen.Modeler.Api.Controllers
 
             var visibleElements = currentDocument.GetTypesVisibleTo<IClassifier>(classifier);
 
-            var typeInfoList = TypeInfoBuilder.BuildTypeInfoList(visibleElements, filter: type =>
+            var typeInfoList = TypeInfoBuilder.BuildTypeInfoList(visibleElements, predicate: type =>
                 type.ElementType == classifier.ElementType && // must match element type
                 type.Id != elementId && // do not select itself
                 !type.HasVisibleGeneral(classifier) && // do not select generalizations
@@ -107,7 +107,7 @@ namespace CodeGen.Modeler.Api.Controllers
 
             // do not select itself
             // do not select realizations
-            var typeInfoList = TypeInfoBuilder.BuildTypeInfoList(visibleElements, filter: iface => iface.ElementType == ElementType.Interface  && 
+            var typeInfoList = TypeInfoBuilder.BuildTypeInfoList(visibleElements, predicate: iface => iface.ElementType == ElementType.Interface  && 
                 iface.Id != elementId && 
                 (iface.Id == currentContractId || !behavioredClassifier.RealizesInterface(iface)));                
             return Ok(typeInfoList);
