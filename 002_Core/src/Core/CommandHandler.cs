@@ -102,7 +102,7 @@ namespace CodeGen.Modeler.Services
 
         private void UpdateDirtyMarker(ICommand command, CommandResult result)
         {
-            if (!result.IsSuccess) result.IsDirty = IsDirty();
+            if (!result.IsSuccess) { result.IsDirty = IsDirty(); return; }
 
             if (_dirtyMarker == null)
             {
