@@ -96,12 +96,12 @@ namespace CodeGen.Modeler.Services
                     // If there is no owner, then use the model or profile model
                     if (modelKind == ModelKind.Model)
                     {
-                        if (document.Model == null) document.Model = ElementFactory.CreateModel("Model");
+                        if (document.Model == null) document.SetModel(ElementFactory.CreateModel("Model"), ModelKind.Model);
                         owner = document.Model;
                     }
                     else if (modelKind == ModelKind.Profiles)
                     {
-                        if (document.Profiles == null) document.Profiles = ElementFactory.CreateModel("Profiles");
+                        if (document.Profiles == null) document.SetModel(ElementFactory.CreateModel("Profiles"), ModelKind.Profiles);
                         document.Profiles.ModelKind = ModelKind.Profiles;
                         owner = document.Profiles;
                     }

@@ -71,6 +71,7 @@ namespace CodeGen.Modeler.Tests.Services
             Assert.Same(Doc.Model, contract.Owner);
             Assert.Same(Doc.Profiles, profile.Owner);
             Assert.Equal(ModelKind.Profiles, Doc.Profiles.ModelKind);
+            Assert.Same(Doc.Profiles, Doc.GetElement<IModel>(Doc.Profiles.Id));
             Assert.Same(total, order.OwnedAttributes.First());
             Assert.Equal("integer_id", status.BaseType.Id);
 
