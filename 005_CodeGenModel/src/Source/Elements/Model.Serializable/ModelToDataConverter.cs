@@ -345,6 +345,8 @@ namespace CodeGen.Model.Serializable
             MapMultiplicityElement(element, data);
             data.DefaultValue = CreateValueSpecificationData(element.DefaultValue);
             data.Direction = element.Direction;
+            data.IsException = element.IsException;
+            data.IsStream = element.IsStream;
             data.Order = element.Order;
             data.Type = GetId(element.Type);
             return data;
