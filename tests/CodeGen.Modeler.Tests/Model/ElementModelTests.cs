@@ -82,6 +82,8 @@ namespace CodeGen.Modeler.Tests.Model
             Assert.Contains("HttpVerbs", controllerTypes);
             Assert.Contains("MyIntBasedEnum", controllerTypes);
             Assert.DoesNotContain("WebApiController", controllerTypes);
+            new SetOwnerCommand(doc, doc.GetElement<IPackage>("SubPackage 2"), doc.GetElement<IPackage>("Web API Profile Application")).Execute();
+            Assert.Contains("HttpVerbs", Names(doc.GetTypesVisibleTo<IType>("SubPackage 2.1"))); // and to the packages nested in it
 
             // A tag definition in a profile sees the profile's enumerations and the primitives only.
             var tagTypes = Names(doc.GetTypesVisibleTo<IType>("WebApiAction_Verb"));
