@@ -21,7 +21,7 @@ namespace CodeGen.Modeler.Tests.Api
             var prop = Create(ElementType.Property, "prop", cls);
             var op = Create(ElementType.Operation, "op", cls);
 
-            var renamed = Update(cls, new { name = "name", value = "Customer" });
+            var renamed = Update(cls, new { name = "name", value = " Customer " });
             Assert.Equal(2, (int)renamed["action"]); // Updated
             Assert.Equal("name", (string)renamed["property"]["name"]);
             Assert.Equal("Customer", (string)renamed["property"]["value"]);

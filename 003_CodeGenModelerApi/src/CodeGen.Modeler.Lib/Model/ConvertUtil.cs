@@ -22,9 +22,9 @@ namespace CodeGen.Modeler.Api.Model
         public static ElementPropertyInfo ToCmlProperty(IDocument document, IElement target, string editorPropertyName, object value)
         {
             string cmlName = editorPropertyName;
-            object cmlValue = value;
             if (value is string)
                 value = Convert.ToString(value).Trim();
+            object cmlValue = value;
             switch (NameUtility.Capitalize(editorPropertyName))
             {
                 case nameof(TypedElementEditor.Name):
