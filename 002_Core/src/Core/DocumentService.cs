@@ -176,9 +176,8 @@ namespace CodeGen.Modeler.Services
 
             // Update the creator with the current service.
             document.Creator = _creator;
-            TypingsGenerator.Generate(document, fileName);
-
             _modelStore.SaveDocument(document, fileName);
+            TypingsGenerator.Generate(document, fileName);
             _currentDocumentInfo.FileName = fileName; // The filename might have been updated when a save was done after 'Save as'
             _currentDocumentInfo.IsDirty = false;
             _commandHandler.MarkClean();

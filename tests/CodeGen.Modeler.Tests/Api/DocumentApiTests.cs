@@ -20,8 +20,9 @@ namespace CodeGen.Modeler.Tests.Api
             Create(ElementType.Class, "Order");
             Create(ElementType.Profile, "Extras", modelKind: 2);
 
-            // With a profile, saving writes typings first: into a missing folder that throws an IOException, reported as a failed save.
-            var failed = Post("api/document/save", new { path = Path.Combine(Folder, "missing", "shop.ymn") });
+            // A folder that cannot be made (a file stands at its place) throws an IOException, reported as a failed save.
+            File.WriteAllText(Path.Combine(Folder, "blocked"), "");
+            var failed = Post("api/document/save", new { path = Path.Combine(Folder, "blocked", "shop.ymn") });
             Assert.False((bool)failed["isSuccess"]);
             Assert.StartsWith("The model could not be saved", (string)failed["message"]);
             Assert.True((bool)failed["isDirty"]);

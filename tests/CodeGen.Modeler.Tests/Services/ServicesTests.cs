@@ -247,8 +247,9 @@ namespace CodeGen.Modeler.Tests.Services
             var hidden = Create<IProfile>(null, ElementType.Profile, "Hidden", ModelKind.Profiles);
             _elements.DeleteElement(Doc, hidden);
 
-            _documents.SaveCurrentDocument(FileIn("shop.ymn"));
-            var typings = File.ReadAllText(FileIn("shop.ts"));
+            _documents.SaveCurrentDocument(FileIn(Path.Combine("new", "shop.ymn")));
+            Assert.True(File.Exists(FileIn(Path.Combine("new", "shop.ymn"))));
+            var typings = File.ReadAllText(FileIn(Path.Combine("new", "shop.ts")));
             Assert.Contains("import * as elements from '@yellicode/elements';", typings);
             Assert.Contains("export declare interface EntityClass extends elements.Class, EntityClassifier {", typings);
             Assert.Contains("export declare interface EntityProperty extends elements.Property {", typings);
