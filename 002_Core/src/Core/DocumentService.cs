@@ -82,6 +82,10 @@ namespace CodeGen.Modeler.Services
             {
                 return DocumentCommandResult.Failed(DocumentActionKind.AddReference, ex.Message);
             }
+            if (newReference.Status == DocumentReferenceStatus.LoadFailed)
+            {
+                return DocumentCommandResult.Failed(DocumentActionKind.AddReference, newReference.StatusMessage);
+            }
 
             // Check if there is a reference that already matches.
             var existingReference = document.FirstOrDefaultReference(location, newReference.Path);

@@ -34,6 +34,10 @@ namespace CodeGen.Modeler.Tests.Api
             Assert.Equal("string_id", (string)propEditor["typeId"]);
             Assert.Equal("1..1", (string)propEditor["multiplicity"]);
             Assert.Equal("n/a", (string)propEditor["defaultValue"]["stringValue"]);
+            var real = Create(ElementType.Property, "real", cls);
+            Update(real, new { name = "typeId", value = "real_id" });
+            Update(real, new { name = "stringValue", parentName = "defaultValue", value = " -1.5 " });
+            Assert.Equal("-1.5", (string)Editor(real)["defaultValue"]["stringValue"]);
 
             var spec = Update(lit, new { name = "stringValue", parentName = "specification", value = "7" });
             Assert.Equal("specification", (string)spec["property"]["parentName"]);
@@ -48,6 +52,23 @@ namespace CodeGen.Modeler.Tests.Api
 
             Assert.True((bool)Update(cls, new { name = "name", value = "__ignore__" })["isCancelled"]);
             Assert.Equal("Customer", (string)Editor(cls)["name"]);
+        }
+
+        [Fact]
+        public void GeneralUpdate_RefusesAnInheritanceCycleOnly()
+        {
+            Post("api/document/M");
+            var a = Create(ElementType.Class, "A");
+            var b = Create(ElementType.Class, "B");
+            var c = Create(ElementType.Class, "C");
+            var d = Create(ElementType.Class, "D");
+            var gen = (string)Post($"api/element/generalization/{b}/{a}")["element"]["elementId"];
+            Post($"api/element/generalization/{c}/{b}");
+            Post($"api/element/generalization/{d}/{a}");
+
+            Assert.True((bool)Update(gen, new { name = "generalId", value = d })["isSuccess"]); // D derives from the old general A
+            Assert.False((bool)Update(gen, new { name = "generalId", value = c })["isSuccess"]); // C derives from B: a cycle
+            Assert.Equal(d, (string)Editor(gen)["generalId"]);
         }
 
         [Fact]
@@ -104,7 +125,7 @@ namespace CodeGen.Modeler.Tests.Api
             var st = Create(ElementType.Stereotype, "St", prof, 2);
             var tag = Create(ElementType.Property, "tag", st, 2);
             var kinds = Create(ElementType.Enumeration, "Kinds", prof, 2);
-            Update(st, new { name = "extends", value = new[] { ElementType.Class } });
+            Update(st, new { name = "extends", value = new[] { ElementType.Class, ElementType.Package } });
             Update(tag, new { name = "typeId", value = "string_id" });
             var pkg = Create(ElementType.Package, "Pkg");
             var inner = Create(ElementType.Package, "Inner", pkg);
@@ -124,6 +145,7 @@ namespace CodeGen.Modeler.Tests.Api
 
             Assert.Equal(st, (string)Assert.Single(Editor(cls)["applicableStereotypes"])["elementId"]);
             Update(cls, new { name = "appliedStereotypes", value = new[] { st } });
+            Update(pkg, new { name = "appliedStereotypes", value = new[] { st } });
             var tagged = Update(cls, new { name = "stringValue", parentName = "taggedValues", arrayMemberId = tag, value = "hello" });
             Assert.Equal(tag, (string)tagged["property"]["arrayMemberId"]);
             Assert.Equal("hello", (string)Assert.Single(Editor(cls)["taggedValues"])["stringValue"]);
@@ -135,6 +157,7 @@ namespace CodeGen.Modeler.Tests.Api
             Assert.Equal(JTokenType.Null, Editor(prop)["typeId"].Type);
             Post("api/profile-application/" + pkg, new[] { prof });
             Assert.Empty(Editor(cls)["appliedStereotypes"]);
+            Assert.Empty(Editor(pkg)["appliedStereotypes"]);
         }
 
         [Fact]

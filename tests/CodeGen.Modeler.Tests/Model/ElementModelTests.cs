@@ -192,6 +192,8 @@ namespace CodeGen.Modeler.Tests.Model
             handler.ExecuteCommand(new SetMultiplicityCommand(doc, property, ElementFactory.CreateLiteralInteger(property, 0), ElementFactory.CreateLiteralUnlimitedNatural(property, UnlimitedNatural.Infinity)));
             Assert.True(property.IsMultivalued());
             Assert.True(property.IsOptional());
+            Assert.False(property.GetUpperBound() < UnlimitedNatural.Infinity);
+            Assert.True(property.GetUpperBound() <= UnlimitedNatural.Infinity);
             handler.Undo();
             Assert.False(property.IsMultivalued());
             Assert.True(property.IsRequiredAndSinglevalued());

@@ -182,6 +182,7 @@ namespace CodeGen.Modeler.Tests.Services
         public void References_AddDeleteRestoreAndFailures()
         {
             _documents.CreateDocument("Lib");
+            Assert.Equal("Cannot install NPM reference to 'no-such-package'. The current document does not have a file name.", _documents.AddReference(DocumentLocationKind.Npm, "no-such-package").Message);
             var money = Create<IClass>(null, ElementType.Class, "Money");
             var libFile = FileIn("lib.ymn");
             _documents.SaveCurrentDocument(libFile);

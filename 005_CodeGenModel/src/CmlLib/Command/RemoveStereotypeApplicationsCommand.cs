@@ -17,6 +17,7 @@ namespace CodeGen.Model.Command
         {
             _document = document;
             _stereotypesToRemove = stereotypesToRemove;
+            AddRemoveStereotypesFromElementCommand(targetElement);
             AddDescendentCommands(targetElement);
         }
 

@@ -15,7 +15,7 @@ namespace CodeGen.Model.Command
         /// <inheritdoc/>
         protected override CmlCommandResult OnExecute()
         {
-            if (ReferenceEquals(TargetElement.Owner, _newGeneral) || _newGeneral.HasVisibleGeneral(TargetElement.General))
+            if (ReferenceEquals(TargetElement.Owner, _newGeneral) || _newGeneral.HasVisibleGeneral((IClassifier)TargetElement.Owner))
             {
                 return Error(ActionKind.Update, _newGeneral);
             }

@@ -383,7 +383,7 @@ namespace CodeGen.Model
                 return null;
             }
 
-            if (!double.TryParse(stringValue, NumberStyles.AllowThousands | NumberStyles.AllowDecimalPoint, CultureInfo.InvariantCulture, out double realValue))
+            if (!double.TryParse(stringValue, NumberStyles.AllowLeadingWhite | NumberStyles.AllowTrailingWhite | NumberStyles.AllowLeadingSign | NumberStyles.AllowThousands | NumberStyles.AllowDecimalPoint, CultureInfo.InvariantCulture, out double realValue))
             {
                 return null;
             }

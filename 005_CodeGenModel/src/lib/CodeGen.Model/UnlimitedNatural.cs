@@ -70,7 +70,7 @@ namespace CodeGen.Model
             bool result = true;
             if (!x._defined)
             {
-                if (y._defined) { result = false; }
+                result = false;
             }
             else if (y._defined)
             {
@@ -98,7 +98,7 @@ namespace CodeGen.Model
             bool result = true;
             if (!x._defined)
             {
-                result = false;
+                if (y._defined) { result = false; }
             }
             else if (y._defined)
             {
