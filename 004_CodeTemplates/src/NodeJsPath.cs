@@ -67,14 +67,14 @@ namespace CodeGen
                 return "./";
 
             var baseDirParts = baseDirectory.Split(new char[] { Path.DirectorySeparatorChar });
-            var relatedDirPars = relateToBaseDirectory.Split(new char[] { Path.DirectorySeparatorChar });
-            int maxNumSameParts = baseDirParts.Length < relatedDirPars.Length ? baseDirParts.Length : relatedDirPars.Length;
+            var relatedDirParts = relateToBaseDirectory.Split(new char[] { Path.DirectorySeparatorChar });
+            int maxNumSameParts = baseDirParts.Length < relatedDirParts.Length ? baseDirParts.Length : relatedDirParts.Length;
 
             // find the common base directory, e.g. output\dir
             int lastIndexOfCommonDir = -1;
             for (int i = 0; i < maxNumSameParts; i++)
             {
-                if (baseDirParts[i] != relatedDirPars[i])
+                if (baseDirParts[i] != relatedDirParts[i])
                     break;
                 lastIndexOfCommonDir = i;
             }
@@ -82,7 +82,7 @@ namespace CodeGen
             if (lastIndexOfCommonDir == -1)
             {
                 // we can't make a relative path
-                return string.Join(NODEJS_PATH_SEPARATOR_STRING, relatedDirPars);
+                return string.Join(NODEJS_PATH_SEPARATOR_STRING, relatedDirParts);
             }
 
             // Create a path from the base directory to the common directory, e.g. c:\output\dir --> ../
@@ -96,15 +96,15 @@ namespace CodeGen
                 outputDir.Append("./");
 
             // add the remaining parts of the relateTo directory.
-            for (int i = lastIndexOfCommonDir + 1; i < relatedDirPars.Length - 1; i++)
+            for (int i = lastIndexOfCommonDir + 1; i < relatedDirParts.Length - 1; i++)
             {
-                outputDir.Append(relatedDirPars[i] + NODEJS_PATH_SEPARATOR_STRING);
+                outputDir.Append(relatedDirParts[i] + NODEJS_PATH_SEPARATOR_STRING);
             }
 
             // Add the last part. We want output/dir/foo, not output/dir/foo/
-            int last = relatedDirPars.Length - 1;
+            int last = relatedDirParts.Length - 1;
             if (last > lastIndexOfCommonDir)
-                outputDir.Append(relatedDirPars[last]);
+                outputDir.Append(relatedDirParts[last]);
 
             return outputDir.ToString();
         }
