@@ -29,15 +29,13 @@ namespace CodeGen
             switch (parts[0])
             {
                 case "":
-                    string pathRoot = Path.GetPathRoot(baseDirectory);
-                    parts[0] = pathRoot;
+                    parts[0] = Path.GetPathRoot(baseDirectory);
                     break;
                 case ".":
                     parts[0] = baseDirectory;
                     break;
                 case "..":
-                    string referenceDirectory = baseDirectory;
-                    parts = ResolveRelativeDirectory(parts, referenceDirectory);
+                    parts = ResolveRelativeDirectory(parts, baseDirectory);
                     break;
                 default:
                     // This is the good old DOS path style: e.g. "C:\projects\HelloWorld".
@@ -46,7 +44,7 @@ namespace CodeGen
                     break;
             }
             
-            return System.IO.Path.Combine(parts);
+            return Path.Combine(parts);
         }
 
         public static string Create(string platformSpecificPath)
@@ -128,11 +126,11 @@ namespace CodeGen
         /// <returns>The file name without its extension.</returns>
         public static string GetFileNameWithoutExtension(string path)
         {
-            return System.IO.Path.GetFileNameWithoutExtension(GetFileName(path));
+            return Path.GetFileNameWithoutExtension(GetFileName(path));
         }
 
         /// <summary>
-        /// Gets the <see cref="System.IO.FileInfo.Name"/> part of the specified path.
+        /// Gets the <see cref="FileInfo.Name"/> part of the specified path.
         /// </summary>
         /// <param name="path">The path.</param>
         /// <returns>The last part of the path (e.g. myfile.txt).</returns>
