@@ -135,7 +135,7 @@ namespace CodeGen.Modeler.Services.Typings
                 var metaclasses = stereotype.Extends.Select(ext => ext.MetaClass).Where(elementType => elementType.IsPackageableElement()).ToList();
                 if (metaclasses.Count > 0)
                 {
-                    WriteSubSelementAccessorsForElementTypes(writer, metaclasses);
+                    WriteSubElementAccessorsForElementTypes(writer, metaclasses);
 
                     // PackageableElement accessors
                     WriteJsDocComments(writer, 1, $"Gets all packaged elements to which the '{stereotype.Name}' stereotype is applied.");
@@ -163,14 +163,14 @@ namespace CodeGen.Modeler.Services.Typings
             var safeStereotypeName = stereotype.GetSafeName();
 
             // Write an interface for each meta class that the stereotype extends
-            bool hasClasifierInterface = false;
+            bool hasClassifierInterface = false;
             foreach (var elementType in stereotype.Extends.Select(e => e.MetaClass))
             {
                 writer.WriteLine();
                 // Is the stereotype applied to a ClassifierElementType? Than add a specialized element type to the interface
                 if (elementType.IsMemberedClassifier())
                 {
-                    hasClasifierInterface = true;
+                    hasClassifierInterface = true;
                     WriteJsDocComments(writer, stereotype, elementType);
                     writer.Write($"export declare interface {safeStereotypeName}{elementType}");
                     WriteStereotypeExtends(writer, stereotype, safeStereotypeName, elementType);
@@ -182,7 +182,7 @@ namespace CodeGen.Modeler.Services.Typings
                     WriteNonClassifierInterface(writer, safeStereotypeName, stereotype, metaProperties, elementType);
                 }
             }
-            if (hasClasifierInterface)
+            if (hasClassifierInterface)
             {
                 // Write a separate interface with common properties for classifier-based elements
                 writer.WriteLine();
@@ -197,9 +197,9 @@ namespace CodeGen.Modeler.Services.Typings
             WriteStereotypeExtends(writer, stereotype, safeStereotypeName, elementType);
             writer.WriteLine(" {");
             WriteStereotypeNameProperty(writer, stereotype);
-            foreach (var matelProperty in metaProperties)
+            foreach (var metaProperty in metaProperties)
             {
-                WriteMetaProperty(writer, matelProperty);
+                WriteMetaProperty(writer, metaProperty);
             }
             writer.WriteLine("}");
         }
@@ -208,9 +208,9 @@ namespace CodeGen.Modeler.Services.Typings
             writer.Write($"export declare interface {safeStereotypeName}Classifier");
             writer.WriteLine(" {");
             WriteStereotypeNameProperty(writer, stereotype);
-            foreach (var matelProperty in metaProperties)
+            foreach (var metaProperty in metaProperties)
             {
-                WriteMetaProperty(writer, matelProperty);
+                WriteMetaProperty(writer, metaProperty);
             }
             writer.WriteLine("}");
         }
@@ -243,20 +243,20 @@ namespace CodeGen.Modeler.Services.Typings
         }
 
         [Obsolete("Writing accessors is currently disabled", true)]
-        private void WriteSubSelementAccessors(TextWriter writer, ElementType elementType)
+        private void WriteSubElementAccessors(TextWriter writer, ElementType elementType)
         {
             switch (elementType)
             {
                 case ElementType.Enumeration:
-                    WriteSubSelementAccessorsForElementTypes(writer, new ElementType[] { ElementType.EnumerationLiteral });
+                    WriteSubElementAccessorsForElementTypes(writer, new ElementType[] { ElementType.EnumerationLiteral });
                     break;
                 case ElementType.Operation:
-                    WriteSubSelementAccessorsForElementTypes(writer, new ElementType[] { ElementType.Parameter });
+                    WriteSubElementAccessorsForElementTypes(writer, new ElementType[] { ElementType.Parameter });
                     break;
             }
         }
 
-        private void WriteSubSelementAccessorsForElementTypes(TextWriter writer, System.Collections.Generic.IEnumerable<ElementType> subElementTypes)
+        private void WriteSubElementAccessorsForElementTypes(TextWriter writer, System.Collections.Generic.IEnumerable<ElementType> subElementTypes)
         {
             // Generate a method for each stereotype to get all elements to the sub element type to which the stereotype is applied
             foreach (var subElementType in subElementTypes)
