@@ -25,18 +25,18 @@ namespace CodeGen.Modeler.Services.Typings
                     var parents = includeParentStereotypes ? stereotype.GetAllParents()?.OfType<IStereotype>()?.ToList() : null;
                     foreach (var elementTypeToExtend in stereotype.Extends.Select(e => e.MetaClass))
                     {
-                        if (!result.TryGetValue(elementTypeToExtend, out List<IStereotype> stereoTypes))
+                        if (!result.TryGetValue(elementTypeToExtend, out List<IStereotype> stereotypesForMetaClass))
                         {
-                            stereoTypes = new List<IStereotype>();
-                            result.Add(elementTypeToExtend, stereoTypes);
+                            stereotypesForMetaClass = new List<IStereotype>();
+                            result.Add(elementTypeToExtend, stereotypesForMetaClass);
                         }
-                        if (!stereoTypes.Contains(stereotype))
-                            stereoTypes.Add(stereotype);
+                        if (!stereotypesForMetaClass.Contains(stereotype))
+                            stereotypesForMetaClass.Add(stereotype);
                         // Add parent stereotypes
                         if (parents != null)
                         {
-                            foreach (var parent in parents.Where(parent => !stereoTypes.Contains(parent)))
-                                stereoTypes.Add(parent);
+                            foreach (var parent in parents.Where(parent => !stereotypesForMetaClass.Contains(parent)))
+                                stereotypesForMetaClass.Add(parent);
                         }
                     }
                 }
