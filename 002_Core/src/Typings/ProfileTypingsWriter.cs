@@ -150,7 +150,7 @@ namespace CodeGen.Modeler.Services.Typings
 
         private void WriteTypingsForStereotype(TextWriter writer, IStereotype stereotype)
         {
-            if (stereotype == null) throw new System.ArgumentNullException(nameof(stereotype));
+            if (stereotype == null) throw new ArgumentNullException(nameof(stereotype));
             if (stereotype.Extends == null)
             {
                 writer.WriteLine("// Stereotype '" + stereotype.Name + "' is omitted because it does not extend any meta classes");
@@ -256,7 +256,7 @@ namespace CodeGen.Modeler.Services.Typings
             }
         }
 
-        private void WriteSubElementAccessorsForElementTypes(TextWriter writer, System.Collections.Generic.IEnumerable<ElementType> subElementTypes)
+        private void WriteSubElementAccessorsForElementTypes(TextWriter writer, IEnumerable<ElementType> subElementTypes)
         {
             // Generate a method for each stereotype to get all elements to the sub element type to which the stereotype is applied
             foreach (var subElementType in subElementTypes)
