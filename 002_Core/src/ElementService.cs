@@ -111,7 +111,7 @@ namespace CodeGen.Modeler.Services
                 // A new enumeration gets the integer type as its backing type.
                 if (newPackageableElement.IsEnumeration())
                 {
-                    var integerPrimitive = document.GetElement<IType>("integer_id");
+                    var integerPrimitive = document.GetElement<IType>(Primitives.PRIMITIVE_INTEGER_ID);
                     ((IEnumeration)newPackageableElement).BaseType = integerPrimitive;
                 }
                 

@@ -38,7 +38,7 @@ namespace CodeGen.Modeler.Services.Typings
             if (literalsCount == 0)
                 return;
             enumerationLiterals.Sort(OrderedElementComparer.Instance);
-            var enumBaseTypeId = enumeration.BaseType != null ? enumeration.BaseType.Id : "string_id";
+            var enumBaseTypeId = enumeration.BaseType != null ? enumeration.BaseType.Id : Primitives.PRIMITIVE_STRING_ID;
             WriteJsDocComments(writer, enumeration);
             WriteAmbientEnumeration(writer, enumBaseTypeId, enumName, enumerationLiterals);
         }
@@ -53,7 +53,7 @@ namespace CodeGen.Modeler.Services.Typings
                 if (literal.Specification != null)
                 {
                     var enumValue = literal.Specification.GetStringValue();
-                    if (baseTypeId == "string_id")
+                    if (baseTypeId == Primitives.PRIMITIVE_STRING_ID)
                         enumValue = "'" + enumValue + "'";
                     writer.Write($" = {enumValue}");
                 }

@@ -57,14 +57,14 @@ namespace CodeGen.Modeler.Services.Typings
             }
             switch (type.Id)
             {
-                case "boolean_id":
+                case Primitives.PRIMITIVE_BOOLEAN_ID:
                     return "boolean";
-                case "integer_id":
-                case "real_id":
+                case Primitives.PRIMITIVE_INTEGER_ID:
+                case Primitives.PRIMITIVE_REAL_ID:
                     return "number";
-                case "string_id":
+                case Primitives.PRIMITIVE_STRING_ID:
                     return "string";
-                case "object_id":
+                case Primitives.PRIMITIVE_OBJECT_ID:
                     return "any";
             }
             return type.Name;
