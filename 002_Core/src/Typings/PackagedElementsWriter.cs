@@ -34,8 +34,7 @@ namespace CodeGen.Modeler.Services.Typings
             if (string.IsNullOrWhiteSpace(enumName)) return;
 
             var enumerationLiterals = enumeration.OwnedLiterals.WhereIsVisible(true).Where(lit => !string.IsNullOrWhiteSpace(lit.Name)).ToList();
-            var literalsCount = enumerationLiterals.Count;
-            if (literalsCount == 0)
+            if (enumerationLiterals.Count == 0)
                 return;
             enumerationLiterals.Sort(OrderedElementComparer.Instance);
             var enumBaseTypeId = enumeration.BaseType != null ? enumeration.BaseType.Id : Primitives.PRIMITIVE_STRING_ID;
