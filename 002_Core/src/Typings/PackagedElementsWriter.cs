@@ -34,11 +34,10 @@ namespace CodeGen.Modeler.Services.Typings
             if (string.IsNullOrWhiteSpace(enumName)) return;
 
             var enumerationLiterals = enumeration.OwnedLiterals.WhereIsVisible(true).Where(lit => !string.IsNullOrWhiteSpace(lit.Name)).ToList();
-            var literalsCount = enumerationLiterals.Count;
-            if (literalsCount == 0)
+            if (enumerationLiterals.Count == 0)
                 return;
             enumerationLiterals.Sort(OrderedElementComparer.Instance);
-            var enumBaseTypeId = enumeration.BaseType != null ? enumeration.BaseType.Id : "string_id";
+            var enumBaseTypeId = enumeration.BaseType != null ? enumeration.BaseType.Id : Primitives.PRIMITIVE_STRING_ID;
             WriteJsDocComments(writer, enumeration);
             WriteAmbientEnumeration(writer, enumBaseTypeId, enumName, enumerationLiterals);
         }
@@ -53,7 +52,7 @@ namespace CodeGen.Modeler.Services.Typings
                 if (literal.Specification != null)
                 {
                     var enumValue = literal.Specification.GetStringValue();
-                    if (baseTypeId == "string_id")
+                    if (baseTypeId == Primitives.PRIMITIVE_STRING_ID)
                         enumValue = "'" + enumValue + "'";
                     writer.Write($" = {enumValue}");
                 }
