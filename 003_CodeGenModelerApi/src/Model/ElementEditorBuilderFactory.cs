@@ -51,7 +51,7 @@ namespace CodeGen.Modeler.Api.Model
                 case ElementType.EnumerationLiteral:
                     return new EnumerationLiteralEditorBuilder(model, (IEnumerationLiteral)element);                
                 case ElementType.Generalization:
-                    return new GeneralizationEditorEditorBuilder(document, model, (IGeneralization)element);
+                    return new GeneralizationEditorBuilder(document, model, (IGeneralization)element);
                 case ElementType.InterfaceRealization:
                     return new InterfaceRealizationEditorBuilder(document, model, (IInterfaceRealization)element);
                 case ElementType.Parameter:

@@ -6,11 +6,11 @@ namespace CodeGen.Modeler.Api.Model
     /// <summary>
     /// A Builder object for <see cref="GeneralizationEditor"/> objects.
     /// </summary>
-    public class GeneralizationEditorEditorBuilder : ElementEditorBuilder<IGeneralization, GeneralizationEditor>
+    public class GeneralizationEditorBuilder : ElementEditorBuilder<IGeneralization, GeneralizationEditor>
     {
         public const string NAME = "Generalization";
 
-        public GeneralizationEditorEditorBuilder(IDocument document, IModel model, IGeneralization element)
+        public GeneralizationEditorBuilder(IDocument document, IModel model, IGeneralization element)
             : base(model, element, NAME)
         {
         }
