@@ -11,9 +11,9 @@ namespace CodeGen.Modeler.Api.Controllers
     {
         private readonly DocumentService _documentService;
 
-        public DocumentExplorerController(DocumentService fileService)
+        public DocumentExplorerController(DocumentService documentService)
         {
-            _documentService = fileService ?? throw new ArgumentNullException(nameof(fileService));
+            _documentService = documentService ?? throw new ArgumentNullException(nameof(documentService));
         }
 
         [HttpGet("model/tree/{elementId?}")]
