@@ -181,8 +181,8 @@ namespace CodeGen.Modeler.Api.Model
         /// If the passed element is null, <see cref="DisplayValueConstants.EMPTY"/> is returned.
         /// </summary>        
         /// <param name="typedElement">An abstract <see cref="ITypedElement"/> that will be used to convert the type name and multiplicity.</param>
-        protected static string GetTypeNameWithMultiplicity<TTypedElementElement>(TTypedElementElement typedElement)
-            where TTypedElementElement : ITypedElement, IMultiplicityElement
+        protected static string GetTypeNameWithMultiplicity<TTypedElement>(TTypedElement typedElement)
+            where TTypedElement : ITypedElement, IMultiplicityElement
         {
             if (typedElement == null) return DisplayValueConstants.EMPTY;
             var typeName = typedElement.GetTypeName() ?? DisplayValueConstants.EMPTY;
