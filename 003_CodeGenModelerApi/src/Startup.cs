@@ -47,7 +47,7 @@ namespace CodeGen.Modeler.Api
         {
             var modelStore = new JsonModelStore();
             var version = typeof(Startup).GetTypeInfo().Assembly.GetName().Version;
-            string currentFileVersion = $"{AppInfo.APP_NAME} {version}"; ;
+            string currentFileVersion = $"{AppInfo.APP_NAME} {version}";
             var documentService = new DocumentService(commandHandler, modelStore, currentFileVersion);
             return documentService;
         }
