@@ -49,8 +49,7 @@ namespace CodeGen.Modeler.Api.Model
 
         ElementEditor IElementEditorBuilder.Build()
         {
-            var elementEditor = this.Build();
-            return (ElementEditor)elementEditor;
+            return Build();
         }
 
         /// <summary>
