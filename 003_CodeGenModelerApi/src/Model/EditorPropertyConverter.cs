@@ -92,19 +92,19 @@ namespace CodeGen.Modeler.Api.Model
                     break;
                 case nameof(ITypedElement.Type):
                     editorName = nameof(TypedElementEditor.TypeId);
-                    editorValue = ((IElement)(((ITypedElement)element).Type))?.Id;
+                    editorValue = ((ITypedElement)element).Type?.Id;
                     break;
                 case nameof(IEnumeration.BaseType):
                     editorName = nameof(EnumerationEditor.BaseTypeId);
-                    editorValue = ((IElement)((IEnumeration)element).BaseType)?.Id;
+                    editorValue = ((IEnumeration)element).BaseType?.Id;
                     break;
                 case nameof(IGeneralization.General):
                     editorName = nameof(GeneralizationEditor.GeneralId);
-                    editorValue = ((IElement)((IGeneralization)element).General)?.Id;
+                    editorValue = ((IGeneralization)element).General?.Id;
                     break;
                 case nameof(IInterfaceRealization.Contract):
                     editorName = nameof(InterfaceRealizationEditor.ContractId);
-                    editorValue = ((IElement)(((IInterfaceRealization)element).Contract))?.Id;
+                    editorValue = ((IInterfaceRealization)element).Contract?.Id;
                     break;
                 case nameof(IElement.Owner):
                     editorValue = element.Owner?.Id;
