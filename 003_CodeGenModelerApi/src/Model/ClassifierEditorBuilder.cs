@@ -104,7 +104,7 @@ namespace CodeGen.Modeler.Api.Model
                 ElementId = property.Id,
                 ElementType = property.ElementType,
                 Name = property.Name,
-                Classifier = isOwned ? "-" : property.Owner.As<INamedElement>().Name,
+                Classifier = isOwned ? DisplayValueConstants.EMPTY : property.Owner.As<INamedElement>().Name,
                 IsOwned = isOwned,
                 Visibility = property.Visibility.DisplayValue(),
                 Type = GetTypeNameWithMultiplicity(property) ?? DisplayValueConstants.EMPTY
