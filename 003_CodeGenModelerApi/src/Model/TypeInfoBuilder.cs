@@ -60,8 +60,7 @@ namespace CodeGen.Modeler.Api.Model
                         Name = "----------------------------------------",
                     });
                 }
-                TypeInfo typeInfo = BuildTypeInfo(eachType, true);
-                typeInfos.Add(typeInfo);
+                typeInfos.Add(BuildTypeInfo(eachType, true));
                 wasLastTypePrimitive = eachType.IsPrimitiveType();
             }
             if (typeInfos.Count == 0)
@@ -75,26 +74,25 @@ namespace CodeGen.Modeler.Api.Model
             return typeInfos;
         }
 
-        public static TypeInfo BuildTypeInfo(IType eachType, bool includeNamespaceName = false)
+        public static TypeInfo BuildTypeInfo(IType type, bool includeNamespaceName = false)
         {
             string nsName = null;
             if (includeNamespaceName)
             {
-                var package = eachType.GetPackage();
+                var package = type.GetPackage();
                 if (package != null && !(package.IsModel() && !((IModel)package).IsReference))
                 {
                     var profile = package.GetParentProfileOrSelf();
-                    nsName = profile == null ? eachType.GetNamespaceName(".") : profile.Name;
+                    nsName = profile == null ? type.GetNamespaceName(".") : profile.Name;
                 }
             }
 
-            var typeInfo = new TypeInfo()
+            return new TypeInfo()
             {
-                ElementId = eachType.Id,
-                Name = nsName == null ? eachType.Name : $"{eachType.Name} ({nsName})",
+                ElementId = type.Id,
+                Name = nsName == null ? type.Name : $"{type.Name} ({nsName})",
                 PackageName = nsName,
             };
-            return typeInfo;
         }
     }
 }
