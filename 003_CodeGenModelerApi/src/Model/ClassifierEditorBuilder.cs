@@ -22,7 +22,7 @@ namespace CodeGen.Modeler.Api.Model
             editor.Visibility = element.Visibility;
 
             var operations = element.GetAllVisibleOperations()
-                                    .OrderBy<IOperation, IOperation>(op => op, new OwnedFirstComparer<IOperation>(element, new OrderedElementComparer<IOperation>(NamedElementComparer.Instance)))
+                                    .OrderBy(op => op, new OwnedFirstComparer<IOperation>(element, new OrderedElementComparer<IOperation>(NamedElementComparer.Instance)))
                                     .Select(op => CreateOperationInfo(element, op))
                                     .ToList();
             if (operations.Count > 0)
@@ -30,7 +30,7 @@ namespace CodeGen.Modeler.Api.Model
 
             // Get the relevant properties.
             var attributes = element.GetAllVisibleAttributes()
-                                    .OrderBy<IProperty, IProperty>(att => att, new OwnedFirstComparer<IProperty>(element, new OrderedElementComparer<IProperty>(NamedElementComparer.Instance)))
+                                    .OrderBy(att => att, new OwnedFirstComparer<IProperty>(element, new OrderedElementComparer<IProperty>(NamedElementComparer.Instance)))
                                     .Select(att => CreatePropertyInfo(element, att))
                                     .ToList();
             if (attributes?.Count > 0)
@@ -75,22 +75,22 @@ namespace CodeGen.Modeler.Api.Model
             }
         }
 
-        private OperationInfo CreateOperationInfo(IElement parentElement, IOperation element)
+        private OperationInfo CreateOperationInfo(IElement parentElement, IOperation operation)
         {
-            var isOwned = (element.Owner == parentElement);
+            var isOwned = (operation.Owner == parentElement);
             var operationInfo = new OperationInfo
             {
-                ElementId = element.Id,
-                ElementType = element.ElementType,
-                Name = element.Name,
-                Classifier = isOwned ? DisplayValueConstants.EMPTY : element.Owner.As<INamedElement>().Name,
+                ElementId = operation.Id,
+                ElementType = operation.ElementType,
+                Name = operation.Name,
+                Classifier = isOwned ? DisplayValueConstants.EMPTY : operation.Owner.As<INamedElement>().Name,
                 IsOwned = isOwned,
-                Visibility = element.Visibility.DisplayValue(),
-                InOutParameters = element.GetInOutParametersDisplayValue() ?? DisplayValueConstants.EMPTY
+                Visibility = operation.Visibility.DisplayValue(),
+                InOutParameters = operation.GetInOutParametersDisplayValue() ?? DisplayValueConstants.EMPTY
             };
 
             // return type
-            var returnParameter = element.GetReturnParameter();
+            var returnParameter = operation.GetReturnParameter();
             operationInfo.ReturnType = GetTypeNameWithMultiplicity(returnParameter);
             return operationInfo;
         }
