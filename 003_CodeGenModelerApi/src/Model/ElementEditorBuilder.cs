@@ -64,7 +64,7 @@ namespace CodeGen.Modeler.Api.Model
             editor.ElementId = element.Id;
             editor.OwnerId = element.Owner?.Id;
             editor.ElementType = element.ElementType;
-            editor.ModelKind = this.Model.ModelKind == CodeGen.Model.ModelKind.Profiles ? Api.Model.ModelKind.Profiles : Api.Model.ModelKind.Model;
+            editor.ModelKind = this.Model.ModelKind == CodeGen.Model.ModelKind.Profiles ? ModelKind.Profiles : ModelKind.Model;
             editor.OwnedComments = EditorPropertyConverter.ConvertElementComments(element);
             InitStereotypeApplication(element, editor);
         }
@@ -77,7 +77,7 @@ namespace CodeGen.Modeler.Api.Model
         private static void InitStereotypeApplication(TElement element, TEditor editor)
         {
             // If the element type is not extendable (e.g. a Profile), we'll skip the stereotype part
-            if (StereotypeExtensions.GetExtendableMetaClasses().All((c => c != element.ElementType))) return;
+            if (StereotypeExtensions.GetExtendableMetaClasses().All(c => c != element.ElementType)) return;
 
             var applicableStereotypes = element.GetParentPackageOrSelf().GetAllAppliedProfiles()
                 .SelectMany(p => p.GetStereotypes().Where(s => !s.IsAbstract && s.ExtendsElementType(element.ElementType)))
