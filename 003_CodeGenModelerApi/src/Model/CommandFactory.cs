@@ -87,7 +87,7 @@ namespace CodeGen.Modeler.Api.Model
             if (name == nameof(TypedElementEditor.Multiplicity))
             {
                 var multiplicityElement = (IMultiplicityElement)element;
-                CodeGen.Model.MultiplicityElementExtensions.ParseMultiplicitiesString(Convert.ToString(update.Value), multiplicityElement, out var lowerValue, out var upperValue);
+                MultiplicityElementExtensions.ParseMultiplicitiesString(Convert.ToString(update.Value), multiplicityElement, out var lowerValue, out var upperValue);
                 return new SetMultiplicityCommand(document, multiplicityElement, lowerValue, upperValue);
             }
 
