@@ -9,13 +9,13 @@ using System.Linq;
 
 namespace CodeGen.Modeler.Api.Controllers
 {
+    /// <summary>
+    /// A controller for getting information about all available types, that are related to classes or interfaces.
+    /// This is used to set generalizations or realizations. 
+    /// </summary>
     [Route("api/[controller]")]
     public class TypeInfoController : Controller
     {
-        /// <summary>
-        /// A controller for getting information about all available types, that are related to classes or interfaces.
-        /// This is used to set generalizations or realizations. 
-        /// </summary>
         private readonly DocumentService _documentService;
 
         public TypeInfoController(DocumentService documentService)
