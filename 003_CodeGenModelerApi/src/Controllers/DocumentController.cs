@@ -103,19 +103,19 @@ namespace CodeGen.Modeler.Api.Controllers
             return System.Net.WebUtility.UrlDecode(command.Path);
         }
 
-        private static FileCommandResult CreateCommandResult(DocumentInfo fileInfo)
+        private static FileCommandResult CreateCommandResult(DocumentInfo documentInfo)
         {
-            if (fileInfo == null)
+            if (documentInfo == null)
             {
                 return new FileCommandResult() { IsSuccess = true, HasDocument = false };
             }
             return new FileCommandResult()
             {
                 IsSuccess = true,
-                HasDocument = fileInfo.Document != null,
-                DocumentName = fileInfo.FileName != null ? Path.GetFileNameWithoutExtension(fileInfo.FileName) : null,
-                IsDirty = fileInfo.IsDirty,
-                FileName = fileInfo.FileName
+                HasDocument = documentInfo.Document != null,
+                DocumentName = documentInfo.FileName != null ? Path.GetFileNameWithoutExtension(documentInfo.FileName) : null,
+                IsDirty = documentInfo.IsDirty,
+                FileName = documentInfo.FileName
             };
         }
     }
