@@ -252,10 +252,10 @@ namespace CodeGen.Modeler.Api.Model
         }
         static ICollection<IStereotypeExtension> ConvertToStereotypeExtensions(object value)
         {
-            var jValue = value as JArray;
-            if (jValue == null)
+            var jArray = value as JArray;
+            if (jArray == null)
                 return null;
-            return jValue.ToObject<ElementType[]>().Select(e => ElementFactory.CreateStereotypeExtension(e)).ToList();
+            return jArray.ToObject<ElementType[]>().Select(e => ElementFactory.CreateStereotypeExtension(e)).ToList();
         }
 
         public static ICollection<ElementType> ConvertFromStereotypeExtensions(IEnumerable<IStereotypeExtension> stereotypeExtensions)
@@ -267,8 +267,8 @@ namespace CodeGen.Modeler.Api.Model
 
         static ICollection<IStereotype> ConvertToStereotypeCollection(IDocument document, object value)
         {
-            var jValue = value as JArray;
-            string[] ids = jValue?.ToObject<string[]>();
+            var jArray = value as JArray;
+            string[] ids = jArray?.ToObject<string[]>();
             if (ids == null)
                 return null;
             return document.GetElements<IStereotype>(ids).ToList();
