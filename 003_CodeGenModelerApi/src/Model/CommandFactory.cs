@@ -98,11 +98,11 @@ namespace CodeGen.Modeler.Api.Model
                     return new SetPropertyCommand<IAssociation>(document, ((IProperty)element).Association, cmlProperty.Name, cmlProperty.Value);
                 case nameof(GeneralizationEditor.GeneralId):
                     return cmlProperty.Value == null || cmlProperty.Value == ((IGeneralization)element).General
-                        ? (ICommand)EmptyCommand.Instance
+                        ? EmptyCommand.Instance
                         : new SetGeneralCommand(document, (IGeneralization)element, (IClassifier)cmlProperty.Value);
                 case nameof(InterfaceRealizationEditor.ContractId):
                     return cmlProperty.Value == null || cmlProperty.Value == ((IInterfaceRealization)element).Contract
-                        ? (ICommand)EmptyCommand.Instance
+                        ? EmptyCommand.Instance
                         : new SetContractCommand(document, (IInterfaceRealization)element, (IInterface)cmlProperty.Value);
                 case nameof(ElementEditor.AppliedStereotypes):
                     return new SetAppliedStereotypesCommand(document, element, (ICollection<IStereotype>)cmlProperty.Value);

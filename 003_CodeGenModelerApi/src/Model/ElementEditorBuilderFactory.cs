@@ -37,7 +37,7 @@ namespace CodeGen.Modeler.Api.Model
                     var property = (IProperty)element;
                     var association = property.Association;
                     return association != null
-                        ? (IElementEditorBuilder)new AssociationEndEditorBuilder(model, property, association)
+                        ? new AssociationEndEditorBuilder(model, property, association)
                         : new PropertyEditorBuilder(model, property);
                 }
                 case ElementType.Association:
