@@ -92,19 +92,19 @@ namespace CodeGen.Modeler.Api.Model
                     break;
                 case nameof(ITypedElement.Type):
                     editorName = nameof(TypedElementEditor.TypeId);
-                    editorValue = ((IElement)(((ITypedElement)element).Type))?.Id;
+                    editorValue = ((ITypedElement)element).Type?.Id;
                     break;
                 case nameof(IEnumeration.BaseType):
                     editorName = nameof(EnumerationEditor.BaseTypeId);
-                    editorValue = ((IElement)((IEnumeration)element).BaseType)?.Id;
+                    editorValue = ((IEnumeration)element).BaseType?.Id;
                     break;
                 case nameof(IGeneralization.General):
                     editorName = nameof(GeneralizationEditor.GeneralId);
-                    editorValue = ((IElement)((IGeneralization)element).General)?.Id;
+                    editorValue = ((IGeneralization)element).General?.Id;
                     break;
                 case nameof(IInterfaceRealization.Contract):
                     editorName = nameof(InterfaceRealizationEditor.ContractId);
-                    editorValue = ((IElement)(((IInterfaceRealization)element).Contract))?.Id;
+                    editorValue = ((IInterfaceRealization)element).Contract?.Id;
                     break;
                 case nameof(IElement.Owner):
                     editorValue = element.Owner?.Id;
@@ -252,10 +252,10 @@ namespace CodeGen.Modeler.Api.Model
         }
         static ICollection<IStereotypeExtension> ConvertToStereotypeExtensions(object value)
         {
-            var jValue = value as JArray;
-            if (jValue == null)
+            var jArray = value as JArray;
+            if (jArray == null)
                 return null;
-            return jValue.ToObject<ElementType[]>().Select(e => ElementFactory.CreateStereotypeExtension(e)).ToList();
+            return jArray.ToObject<ElementType[]>().Select(e => ElementFactory.CreateStereotypeExtension(e)).ToList();
         }
 
         public static ICollection<ElementType> ConvertFromStereotypeExtensions(IEnumerable<IStereotypeExtension> stereotypeExtensions)
@@ -267,8 +267,8 @@ namespace CodeGen.Modeler.Api.Model
 
         static ICollection<IStereotype> ConvertToStereotypeCollection(IDocument document, object value)
         {
-            var jValue = value as JArray;
-            string[] ids = jValue?.ToObject<string[]>();
+            var jArray = value as JArray;
+            string[] ids = jArray?.ToObject<string[]>();
             if (ids == null)
                 return null;
             return document.GetElements<IStereotype>(ids).ToList();

@@ -49,8 +49,7 @@ namespace CodeGen.Modeler.Api.Model
 
         ElementEditor IElementEditorBuilder.Build()
         {
-            var elementEditor = this.Build();
-            return (ElementEditor)elementEditor;
+            return Build();
         }
 
         /// <summary>
@@ -65,7 +64,7 @@ namespace CodeGen.Modeler.Api.Model
             editor.ElementId = element.Id;
             editor.OwnerId = element.Owner?.Id;
             editor.ElementType = element.ElementType;
-            editor.ModelKind = this.Model.ModelKind == CodeGen.Model.ModelKind.Profiles ? Api.Model.ModelKind.Profiles : Api.Model.ModelKind.Model;
+            editor.ModelKind = this.Model.ModelKind == CodeGen.Model.ModelKind.Profiles ? ModelKind.Profiles : ModelKind.Model;
             editor.OwnedComments = EditorPropertyConverter.ConvertElementComments(element);
             InitStereotypeApplication(element, editor);
         }
@@ -78,7 +77,7 @@ namespace CodeGen.Modeler.Api.Model
         private static void InitStereotypeApplication(TElement element, TEditor editor)
         {
             // If the element type is not extendable (e.g. a Profile), we'll skip the stereotype part
-            if (StereotypeExtensions.GetExtendableMetaClasses().All((c => c != element.ElementType))) return;
+            if (StereotypeExtensions.GetExtendableMetaClasses().All(c => c != element.ElementType)) return;
 
             var applicableStereotypes = element.GetParentPackageOrSelf().GetAllAppliedProfiles()
                 .SelectMany(p => p.GetStereotypes().Where(s => !s.IsAbstract && s.ExtendsElementType(element.ElementType)))
@@ -181,8 +180,8 @@ namespace CodeGen.Modeler.Api.Model
         /// If the passed element is null, <see cref="DisplayValueConstants.EMPTY"/> is returned.
         /// </summary>        
         /// <param name="typedElement">An abstract <see cref="ITypedElement"/> that will be used to convert the type name and multiplicity.</param>
-        protected static string GetTypeNameWithMultiplicity<TTypedElementElement>(TTypedElementElement typedElement)
-            where TTypedElementElement : ITypedElement, IMultiplicityElement
+        protected static string GetTypeNameWithMultiplicity<TTypedElement>(TTypedElement typedElement)
+            where TTypedElement : ITypedElement, IMultiplicityElement
         {
             if (typedElement == null) return DisplayValueConstants.EMPTY;
             var typeName = typedElement.GetTypeName() ?? DisplayValueConstants.EMPTY;

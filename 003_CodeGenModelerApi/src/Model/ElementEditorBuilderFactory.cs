@@ -37,7 +37,7 @@ namespace CodeGen.Modeler.Api.Model
                     var property = (IProperty)element;
                     var association = property.Association;
                     return association != null
-                        ? (IElementEditorBuilder)new AssociationEndEditorBuilder(model, property, association)
+                        ? new AssociationEndEditorBuilder(model, property, association)
                         : new PropertyEditorBuilder(model, property);
                 }
                 case ElementType.Association:
@@ -51,7 +51,7 @@ namespace CodeGen.Modeler.Api.Model
                 case ElementType.EnumerationLiteral:
                     return new EnumerationLiteralEditorBuilder(model, (IEnumerationLiteral)element);                
                 case ElementType.Generalization:
-                    return new GeneralizationEditorEditorBuilder(document, model, (IGeneralization)element);
+                    return new GeneralizationEditorBuilder(document, model, (IGeneralization)element);
                 case ElementType.InterfaceRealization:
                     return new InterfaceRealizationEditorBuilder(document, model, (IInterfaceRealization)element);
                 case ElementType.Parameter:
