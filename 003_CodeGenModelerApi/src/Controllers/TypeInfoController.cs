@@ -128,7 +128,7 @@ namespace CodeGen.Modeler.Api.Controllers
             var visibleElements = currentDocument.GetPrimitivesVisibleTo(elementId);
 
             // do not select Boolean
-            var typeInfoList = TypeInfoBuilder.BuildTypeInfoList(visibleElements.Where(t => t.Id != "boolean_id"));
+            var typeInfoList = TypeInfoBuilder.BuildTypeInfoList(visibleElements.Where(t => t.Id != Primitives.PRIMITIVE_BOOLEAN_ID));
             return Ok(typeInfoList);
         }
     }

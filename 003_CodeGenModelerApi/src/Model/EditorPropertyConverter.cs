@@ -238,13 +238,13 @@ namespace CodeGen.Modeler.Api.Model
 
             switch (actualType.Id)
             {
-                case "integer_id":
+                case Primitives.PRIMITIVE_INTEGER_ID:
                     return ElementFactory.ParseLiteralInteger(owner, stringValue);
-                case "real_id":
+                case Primitives.PRIMITIVE_REAL_ID:
                     return ElementFactory.ParseLiteralReal(owner, stringValue);
-                case "string_id":
+                case Primitives.PRIMITIVE_STRING_ID:
                     return ElementFactory.CreateLiteralString(owner, stringValue);
-                case "boolean_id":
+                case Primitives.PRIMITIVE_BOOLEAN_ID:
                     return ElementFactory.ParseLiteralBoolean(owner, stringValue);
                 default:
                     return ElementFactory.CreateLiteralString(owner, stringValue);

@@ -162,13 +162,13 @@ namespace CodeGen.Modeler.Api.Model
             if (!type.IsPrimitiveType()) return ValueSpecificationType.Complex;
             switch (type.Id)
             {
-                case "integer_id":
+                case Primitives.PRIMITIVE_INTEGER_ID:
                     return ValueSpecificationType.Integer;
-                case "real_id":
+                case Primitives.PRIMITIVE_REAL_ID:
                     return ValueSpecificationType.Real;
-                case "string_id":
+                case Primitives.PRIMITIVE_STRING_ID:
                     return ValueSpecificationType.String;
-                case "boolean_id":
+                case Primitives.PRIMITIVE_BOOLEAN_ID:
                     return ValueSpecificationType.Boolean;
                 default:
                     return ValueSpecificationType.OtherPrimitive;                                        

@@ -42,7 +42,7 @@ namespace CodeGen.Modeler.Api.Model
 
         private static bool IsValidType<TType>(TType type, Func<TType,bool> predicate) where TType : IType
         {
-            return type.Id != "unlimitednatural_id" && !type.IsAssociation() && (predicate == null || predicate(type));
+            return type.Id != Primitives.PRIMITIVE_UNLIMITEDNATURAL_ID && !type.IsAssociation() && (predicate == null || predicate(type));
         }
 
         public static IList<TypeInfo> BuildTypeInfoList<TType>(IEnumerable<TType> types, Func<TType, bool> predicate = null) where TType : IType
