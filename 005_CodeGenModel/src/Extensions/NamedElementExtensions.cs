@@ -4,7 +4,7 @@ using System.Text;
 
 namespace CodeGen.Model.Extensions
 {
-    public static class NamedElementExensions
+    public static class NamedElementExtensions
     {
         /// <summary>
         /// Gets the name of this element, excluding invalid characters.
@@ -46,8 +46,7 @@ namespace CodeGen.Model.Extensions
                 position += 1;
             }
 
-            string nameValue = valueBuilder.ToString();
-            return nameValue;
+            return valueBuilder.ToString();
         }
     }
 }
