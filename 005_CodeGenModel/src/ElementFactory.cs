@@ -156,12 +156,12 @@ namespace CodeGen.Model
             };
 
             result.OwnedEnds = new List<IProperty> {
-                (IProperty) clientProperty,
-                (IProperty) supplierProperty
+                clientProperty,
+                supplierProperty
              };
             result.MemberEnds = new List<IProperty> {
-                (IProperty) clientProperty,
-                (IProperty) supplierProperty
+                clientProperty,
+                supplierProperty
              };
 
             return result;
@@ -188,11 +188,11 @@ namespace CodeGen.Model
 
             result.OwnedEnds = new List<IProperty>
             {
-                (IProperty) clientProperty
+                clientProperty
             };
             result.MemberEnds = new List<IProperty>
             {
-                (IProperty) clientProperty,
+                clientProperty,
                 supplierEnd
             };
 

@@ -76,7 +76,7 @@ namespace CodeGen.Model
         {
             var parameters = operation.OwnedParameters;
             if (parameters == null) return null;
-            return parameters.FirstOrDefault(p => p.Direction == ParameterDirectionKind.Return && ((IElement)p).IsVisible(false));
+            return parameters.FirstOrDefault(p => p.Direction == ParameterDirectionKind.Return && p.IsVisible(false));
         }
 
         /// <summary>

@@ -76,11 +76,11 @@ namespace CodeGen.Model
         {
             if (!base.IsVisible(checkOwners)) return false;
 
-            var ass = this.GetAssociation(true);
-            if (ass == null) return true;
+            var association = this.GetAssociation(true);
+            if (association == null) return true;
             if (!this.HasVisibleType()) return false;
 
-            return ((IElement)ass).IsVisible(true);
+            return association.IsVisible(true);
         }
     }
 
@@ -499,11 +499,11 @@ namespace CodeGen.Model
 
         public VisibilityKind? Visibility { get; set; }
 
-        public string GetStringValue() => ValueSpecificationExtensions.GetStringValue((ILiteralUnlimitedNatural)this);
+        public string GetStringValue() => ValueSpecificationExtensions.GetStringValue(this);
 
         public string GetTypeName() => TypedElementExtensions.GetTypeName(this);
 
-        public object GetValue() => ValueSpecificationExtensions.GetValue((ILiteralUnlimitedNatural)this);
+        public object GetValue() => ValueSpecificationExtensions.GetValue(this);
     }
 
     [DebuggerDisplay("LiteralString {Value}")]
@@ -526,11 +526,11 @@ namespace CodeGen.Model
 
         public VisibilityKind? Visibility { get; set; }
 
-        public string GetStringValue() => ValueSpecificationExtensions.GetStringValue((ILiteralString)this);
+        public string GetStringValue() => ValueSpecificationExtensions.GetStringValue(this);
 
         public string GetTypeName() => TypedElementExtensions.GetTypeName(this);
 
-        public object GetValue() => ValueSpecificationExtensions.GetValue((ILiteralString)this);
+        public object GetValue() => ValueSpecificationExtensions.GetValue(this);
     }
 
     [DebuggerDisplay("LiteralReal {Value}")]
@@ -553,11 +553,11 @@ namespace CodeGen.Model
 
         public VisibilityKind? Visibility { get; set; }
 
-        public string GetStringValue() => ValueSpecificationExtensions.GetStringValue((ILiteralReal)this);
+        public string GetStringValue() => ValueSpecificationExtensions.GetStringValue(this);
 
         public string GetTypeName() => TypedElementExtensions.GetTypeName(this);
 
-        public object GetValue() => ValueSpecificationExtensions.GetValue((ILiteralReal)this);
+        public object GetValue() => ValueSpecificationExtensions.GetValue(this);
     }
 
     [DebuggerDisplay("LiteralNull {Name}")]
@@ -578,11 +578,11 @@ namespace CodeGen.Model
 
         public VisibilityKind? Visibility { get; set; }
 
-        public string GetStringValue() => ValueSpecificationExtensions.GetStringValue((ILiteralNull)this);
+        public string GetStringValue() => ValueSpecificationExtensions.GetStringValue(this);
 
         public string GetTypeName() => TypedElementExtensions.GetTypeName(this);
 
-        public object GetValue() => ValueSpecificationExtensions.GetValue((ILiteralNull)this);
+        public object GetValue() => ValueSpecificationExtensions.GetValue(this);
     }
 
     [DebuggerDisplay("LiteralInteger {Value}")]
@@ -605,11 +605,11 @@ namespace CodeGen.Model
 
         public VisibilityKind? Visibility { get; set; }
 
-        public string GetStringValue() => ValueSpecificationExtensions.GetStringValue((ILiteralInteger)this);
+        public string GetStringValue() => ValueSpecificationExtensions.GetStringValue(this);
 
         public string GetTypeName() => TypedElementExtensions.GetTypeName(this);
 
-        public object GetValue() => ValueSpecificationExtensions.GetValue((ILiteralInteger)this);
+        public object GetValue() => ValueSpecificationExtensions.GetValue(this);
     }
 
     [DebuggerDisplay("LiteralBoolean {Value}")]
@@ -632,11 +632,11 @@ namespace CodeGen.Model
 
         public VisibilityKind? Visibility { get; set; }
 
-        public string GetStringValue() => ValueSpecificationExtensions.GetStringValue((ILiteralBoolean)this);
+        public string GetStringValue() => ValueSpecificationExtensions.GetStringValue(this);
 
         public string GetTypeName() => TypedElementExtensions.GetTypeName(this);
 
-        public object GetValue() => ValueSpecificationExtensions.GetValue((ILiteralBoolean)this);
+        public object GetValue() => ValueSpecificationExtensions.GetValue(this);
     }
 
     [DebuggerDisplay("InterfaceRealization {Id}")]
@@ -653,7 +653,7 @@ namespace CodeGen.Model
 
         public override bool IsVisible(bool checkOwners = true)
         {
-            return base.IsVisible(checkOwners) && this.Contract != null && ((IElement)this.Contract).IsVisible(true);
+            return base.IsVisible(checkOwners) && this.Contract != null && this.Contract.IsVisible(true);
         }
     }
 
