@@ -10,9 +10,9 @@ namespace CodeGen.Model.Command
     {
         private readonly IInterfaceRealization _interfaceRealization;
 
-        public AddInterfaceRealizationCommand(IDocument document, IBehavioredClassifier target, IInterfaceRealization generalization) : base(document, target, generalization)
+        public AddInterfaceRealizationCommand(IDocument document, IBehavioredClassifier target, IInterfaceRealization interfaceRealization) : base(document, target, interfaceRealization)
         {
-            _interfaceRealization = generalization ?? throw new ArgumentNullException(nameof(generalization));
+            _interfaceRealization = interfaceRealization ?? throw new ArgumentNullException(nameof(interfaceRealization));
         }
 
         #region CmlCommand overrides
