@@ -13,7 +13,7 @@ namespace CodeGen.Model
             if (behavioralFeature.OwnedParameters == null)
                 yield break;
 
-            foreach (var output in from p in (from p in behavioralFeature.OwnedParameters.WhereIsVisible(false) where p.Direction == ParameterDirectionKind.In || p.Direction == ParameterDirectionKind.Inout select p) select p)
+            foreach (var output in from p in behavioralFeature.OwnedParameters.WhereIsVisible(false) where p.Direction == ParameterDirectionKind.In || p.Direction == ParameterDirectionKind.Inout select p)
                 yield return output;
         }
 

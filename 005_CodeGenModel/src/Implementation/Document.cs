@@ -106,8 +106,7 @@ namespace CodeGen.Model
             if (string.IsNullOrWhiteSpace(elementId)) return null;
 
             // Check the index on id and return the element.
-            var element = ElementIndex.Instance.FindElement<TElement>(elementId);
-            return element;
+            return ElementIndex.Instance.FindElement<TElement>(elementId);
         }
 
         public TElement GetElementIfVisible<TElement>(string elementId) where TElement : class, IElement
