@@ -163,16 +163,16 @@ namespace CodeGen.Model.Serializable
             prop0to5.LowerValue = ElementDataFactory.CreateLiteralInteger(0);
             prop0to5.UpperValue = ElementDataFactory.CreateLiteralInteger(5);
 
-            var propoto = ElementDataFactory.CreateProperty(MULTIPLICITY_CLASS_ID, "Multiplicity_0_to_*", VisibilityKind.Public, "integer_id", null);
-            propoto.LowerValue = ElementDataFactory.CreateLiteralInteger(0);
-            propoto.UpperValue = ElementDataFactory.CreateLiteralUnlimitedNaturalData(UnlimitedNatural.Infinity);
+            var prop0toMany = ElementDataFactory.CreateProperty(MULTIPLICITY_CLASS_ID, "Multiplicity_0_to_*", VisibilityKind.Public, "integer_id", null);
+            prop0toMany.LowerValue = ElementDataFactory.CreateLiteralInteger(0);
+            prop0toMany.UpperValue = ElementDataFactory.CreateLiteralUnlimitedNaturalData(UnlimitedNatural.Infinity);
 
-            var prop5tooto = ElementDataFactory.CreateProperty(MULTIPLICITY_CLASS_ID, "Multiplicity_5_to_*", VisibilityKind.Public, "integer_id", null);
-            prop5tooto.LowerValue = ElementDataFactory.CreateLiteralInteger(5);
-            prop5tooto.UpperValue = ElementDataFactory.CreateLiteralUnlimitedNaturalData(UnlimitedNatural.Infinity);
+            var prop5toMany = ElementDataFactory.CreateProperty(MULTIPLICITY_CLASS_ID, "Multiplicity_5_to_*", VisibilityKind.Public, "integer_id", null);
+            prop5toMany.LowerValue = ElementDataFactory.CreateLiteralInteger(5);
+            prop5toMany.UpperValue = ElementDataFactory.CreateLiteralUnlimitedNaturalData(UnlimitedNatural.Infinity);
 
             return ElementDataFactory.CreateClass(MULTIPLICITY_CLASS_ID, VisibilityKind.Public, "Implements several properties.", false,
-                new List<IPropertyData>() { prop0, prop5, prop0to5, propoto, prop5tooto },
+                new List<IPropertyData>() { prop0, prop5, prop0to5, prop0toMany, prop5toMany },
                 null);
         }
 
@@ -211,11 +211,11 @@ namespace CodeGen.Model.Serializable
             result.Add(customerToOrdersAssociation);
 
             // Customer -> VisitAddress: create the 'Address' property and an association based on it.
-            IPropertyData customerVistAddressPart = ElementDataFactory.CreateProperty(customerClass.Id, "VisitAddress", VisibilityKind.Public, addressClass.Id, "This property is also part of an association.");
+            IPropertyData customerVisitAddressPart = ElementDataFactory.CreateProperty(customerClass.Id, "VisitAddress", VisibilityKind.Public, addressClass.Id, "This property is also part of an association.");
             IPropertyData customerPostalAddressPart = ElementDataFactory.CreateProperty(customerClass.Id, "PostalAddress", VisibilityKind.Public, addressClass.Id, "This property is not yet part of an association.");
-            customerClass.OwnedAttributes = new List<IPropertyData>() { customerVistAddressPart, customerPostalAddressPart };
+            customerClass.OwnedAttributes = new List<IPropertyData>() { customerVisitAddressPart, customerPostalAddressPart };
 
-            IAssociationData customerToVisitAddressAssociation = ElementDataFactory.CreateBinaryAssociation("Customer-VisitAddress", CUSTOMER_CLASS_ID, customerVistAddressPart, false, (string)null);
+            IAssociationData customerToVisitAddressAssociation = ElementDataFactory.CreateBinaryAssociation("Customer-VisitAddress", CUSTOMER_CLASS_ID, customerVisitAddressPart, false, (string)null);
             result.Add(customerToVisitAddressAssociation);
             return result;
         }
