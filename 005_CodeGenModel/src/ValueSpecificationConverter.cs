@@ -19,13 +19,13 @@ namespace CodeGen.Model
 
             switch (type.Id)
             {
-                case "integer_id":
+                case Primitives.PRIMITIVE_INTEGER_ID:
                     return ConvertToLiteralInteger(owner, value);
-                case "string_id":
+                case Primitives.PRIMITIVE_STRING_ID:
                     return ConvertToLiteralString(owner, value);
-                case "real_id":
+                case Primitives.PRIMITIVE_REAL_ID:
                     return ConvertToLiteralReal(owner, value);
-                case "boolean_id":
+                case Primitives.PRIMITIVE_BOOLEAN_ID:
                     return ConvertToLiteralBoolean(owner, value);
             }
 

@@ -272,13 +272,13 @@ namespace CodeGen.Model.Serializable
             switch (typeof(TBaseType).Name)
             {
                 case "Int32":
-                    enumData.BaseType = "integer_id";
+                    enumData.BaseType = Primitives.PRIMITIVE_INTEGER_ID;
                     break;
                 case "String":
-                    enumData.BaseType = "string_id";
+                    enumData.BaseType = Primitives.PRIMITIVE_STRING_ID;
                     break;
                 case "Double":
-                    enumData.BaseType = "real_id";
+                    enumData.BaseType = Primitives.PRIMITIVE_REAL_ID;
                     break;
                 default:
                     throw new NotSupportedException($"Cannot create an enumeration with base type '{typeof(TBaseType).Name}'.");
@@ -293,7 +293,7 @@ namespace CodeGen.Model.Serializable
                     literals.Add(new EnumerationLiteralData
                     {
                         Id = literalId,
-                        Name = enumData.BaseType == "string_id" ? val.ToString() : $"Value{val.ToString()}",
+                        Name = enumData.BaseType == Primitives.PRIMITIVE_STRING_ID ? val.ToString() : $"Value{val.ToString()}",
                         Specification = CreateValueSpecification(enumData.BaseType, val)
                     });
                 }
@@ -328,11 +328,11 @@ namespace CodeGen.Model.Serializable
         {
             switch (typeId)
             {
-                case "string_id":
+                case Primitives.PRIMITIVE_STRING_ID:
                     return new LiteralStringData { Value = value.ToString() };
-                case "integer_id":
+                case Primitives.PRIMITIVE_INTEGER_ID:
                     return new LiteralIntegerData { Value = Convert.ToInt32(value) };
-                case "real_id":
+                case Primitives.PRIMITIVE_REAL_ID:
                     return new LiteralRealData { Value = Convert.ToDouble(value) };
                 default:
                     throw new NotSupportedException($"Cannot create a value specification with base type ${typeId}.");
