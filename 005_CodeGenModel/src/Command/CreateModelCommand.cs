@@ -26,7 +26,7 @@ namespace CodeGen.Model.Command
         protected override CmlCommandResult OnUndo()
         {
             Document.SetModel(_originalModel, _modelKind);
-            return Success(ActionKind.Create, _model);
+            return Success(ActionKind.Delete, _model);
         }
 
         protected override CmlCommandResult OnRedo()

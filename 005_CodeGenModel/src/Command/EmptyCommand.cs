@@ -16,15 +16,15 @@ namespace CodeGen.Model.Command
 
         public CommandResult Execute()
         {
-            return new CommandResult();
+            return CommandResult.NoChanges();
         }
         public CommandResult Undo()
         {
-            return new CommandResult();
+            return CommandResult.NoChanges();
         }
         public CommandResult Redo()
         {
-            return new CommandResult();
+            return CommandResult.NoChanges();
         }
     }
 }

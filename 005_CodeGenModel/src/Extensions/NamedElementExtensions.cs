@@ -28,14 +28,13 @@ namespace CodeGen.Model.Extensions
             }
 
             StringBuilder valueBuilder = new StringBuilder();
-            int position = 0;
             foreach (char c in name)
             {
                 if (char.IsWhiteSpace(c))
                 {
                     valueBuilder.Append('_');
                 }
-                else if (char.IsDigit(c) && position > 0) // not on first position
+                else if (char.IsDigit(c) && valueBuilder.Length > 0) // not on first position
                 {
                     valueBuilder.Append(c);
                 }
@@ -43,7 +42,6 @@ namespace CodeGen.Model.Extensions
                 {
                     valueBuilder.Append(c);
                 }                              
-                position += 1;
             }
 
             return valueBuilder.ToString();

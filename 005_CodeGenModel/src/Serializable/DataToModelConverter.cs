@@ -101,7 +101,7 @@ namespace CodeGen.Model.Serializable
 
         private void OnElementDataMapped(IElementData source, IElement target)
         {
-            target.TaggedValues = MapTaggedValues(source.TaggedValues, target);
+            target.TaggedValues = target.TaggedValues ?? MapTaggedValues(source.TaggedValues, target);
         }
 
         private ICollection<ITaggedValueSpecification> MapTaggedValues(ICollection<ITaggedValueSpecificationData> dataValues, IElement owner)
@@ -148,7 +148,7 @@ namespace CodeGen.Model.Serializable
                 case ElementType.LiteralUnlimitedNatural:
                     return CreateLiteralUnlimitedNatural((ILiteralUnlimitedNaturalData) data, owner);
                 default:
-                    throw new System.Runtime.Serialization.SerializationException($"Error converting model data. Could not map ValueSpecification of type ${data.ElementType}");
+                    throw new System.Runtime.Serialization.SerializationException($"Error converting model data. Could not map ValueSpecification of type {data.ElementType}");
             }
         }
 

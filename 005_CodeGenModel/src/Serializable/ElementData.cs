@@ -77,7 +77,7 @@ namespace CodeGen.Model.Serializable
                 case ElementType.Association:
                     return new AssociationData();
                 default:
-                    throw new ArgumentException($"Cannot create element data instance for element type ${elementType}.", nameof(elementType));
+                    throw new ArgumentException($"Cannot create element data instance for element type {elementType}.", nameof(elementType));
             }
         }
 
@@ -254,6 +254,12 @@ namespace CodeGen.Model.Serializable
             // Table 8.15 - Association::memberEnd and ownedEnd properties - B is the navigableOwnedEnd (?)
             // The propertytypes of the memberends have to be the associated classifiers
             newAssociation.MemberEnds = new[] { clientEnd.Id, supplierEnd.Id };
+
+            if (isCollection)
+            {
+                // Create multiplicity (only for upper value = collection)
+                supplierEnd.UpperValue = ElementDataFactory.CreateLiteralUnlimitedNaturalData(UnlimitedNatural.Infinity);
+            }
 
             return newAssociation;
         }
