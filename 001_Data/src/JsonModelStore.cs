@@ -139,6 +139,7 @@ namespace CodeGen.Modeler.Data
 
         public void LoadAll(IDocumentData documentData)
         {
+            _loadedFileNames.Add(_fullMainDocumentFileName.ToLowerInvariant());
             LoadReferencedDocumentsRecursive(documentData, _fullMainDocumentFileName);
             _loadedFileNames.Clear();
         }
