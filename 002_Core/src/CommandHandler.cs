@@ -54,7 +54,11 @@ namespace CodeGen.Modeler.Services
             if (_undoStack.TryPop(out ICommand command))
             {
                 result = command.Undo();
-                _redoStack.Push(command);
+                if (result.IsSuccess)
+                {
+                    // The command was undone, so it can be redone.
+                    _redoStack.Push(command);
+                }
             }
             else
             {

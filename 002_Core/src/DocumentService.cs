@@ -67,7 +67,7 @@ namespace CodeGen.Modeler.Services
         {
             var documentInfo = GetCurrentDocumentInfo();
             var document = documentInfo?.Document;
-            if (documentInfo == null)
+            if (document == null)
             {
                 return DocumentCommandResult.Failed(DocumentActionKind.AddReference, "There is no current document.");
             }
@@ -157,7 +157,7 @@ namespace CodeGen.Modeler.Services
         {
             var documentInfo = GetCurrentDocumentInfo();
             var document = documentInfo?.Document;
-            if (documentInfo == null)
+            if (document == null)
             {
                 return DocumentCommandResult.Failed(DocumentActionKind.DeleteReference, "There is no current document.");
             }
@@ -174,7 +174,7 @@ namespace CodeGen.Modeler.Services
 
         public DocumentCommandResult SaveCurrentDocument(string fileName)
         {            
-            if (_currentDocumentInfo == null) return null; // Nothing to save
+            if (_currentDocumentInfo?.Document == null) return DocumentCommandResult.Failed(DocumentActionKind.Save, "There is no current document."); // Nothing to save
 
             var document = _currentDocumentInfo.Document;
 
