@@ -11,7 +11,7 @@ namespace CodeGen.Modeler.Api.Cml
                 return null;
 
             string result = string.Join(", ",
-                        operation.GetInputParameters().OrderBy(p => OrderedElementComparer.Instance).Select(p => p.Name));
+                        operation.GetInputParameters().OrderBy(p => p, OrderedElementComparer.Instance).Select(p => p.Name));
 
             return result.Length > 0 ? result : null;
         }

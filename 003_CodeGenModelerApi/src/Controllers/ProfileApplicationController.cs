@@ -38,7 +38,7 @@ namespace CodeGen.Modeler.Api.Controllers
 
             var result = new ProfileApplicationInfo()
             {
-                ApplicableProfiles = applicableProfiles.OrderBy(p => NamedElementComparer.Instance).Select(ElementInfo.Create).ToList(),
+                ApplicableProfiles = applicableProfiles.OrderBy(p => p, NamedElementComparer.Instance).Select(ElementInfo.Create).ToList(),
                 AppliedProfiles = package.GetAppliedProfiles().Select(profile => profile.Id).ToList(),
                 ParentAppliedProfiles = package.GetProfilesAppliedToParents().Select(profile => profile.Id).ToList(),
             };
