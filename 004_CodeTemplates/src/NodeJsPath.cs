@@ -72,7 +72,7 @@ namespace CodeGen
             int lastIndexOfCommonDir = -1;
             for (int i = 0; i < maxNumSameParts; i++)
             {
-                if (baseDirParts[i] != relatedDirParts[i])
+                if (!String.Equals(baseDirParts[i], relatedDirParts[i], StringComparison.OrdinalIgnoreCase))
                     break;
                 lastIndexOfCommonDir = i;
             }
